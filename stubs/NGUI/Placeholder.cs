@@ -1,0 +1,1 @@
+namespace NGUI.Animation { public class Placeholder {} }

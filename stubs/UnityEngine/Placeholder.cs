@@ -1,0 +1,2 @@
+namespace UnityEngine { public class Object {} }
+namespace UnityEngine.Events { public delegate void UnityAction(); }

@@ -1,4 +1,3 @@
-using SolteDor.Setting.DataModel;
 
 /// <summary>
 /// イベントオファー 

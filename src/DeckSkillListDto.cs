@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The skills a team's members bring, shown in the skill check popup.
+/// </summary>
+public class DeckSkillListDto
+{
+    public List<DeckSkillDto> skill_list { get; set; }
+}
+
+public class DeckSkillDto
+{
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// One player's row in the event ranking.
+/// </summary>
+public class EventRankingUserDto
+{
+    public int rank { get; set; }
+    public string name { get; set; }
+    public int event_point { get; set; }
+    public int m_card_id { get; set; }
+    public bool evolve_illust_flag { get; set; }
+    public bool myrank_flag { get; set; }
+}

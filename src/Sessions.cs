@@ -1,0 +1,69 @@
+/// <summary>
+/// The player's state shown on every screen.
+/// </summary>
+public class CommonSession
+{
+    public int coin_count { get; set; }
+    public int medal_count { get; set; }
+    public int card_slot_count { get; set; }
+    public int reg_step { get; set; }
+}
+
+public class CardCommonSession
+{
+    public int own_card_count { get; set; }
+}
+
+/// <summary>
+/// The card whose detail is opened next.
+/// </summary>
+public class CardDetailSession
+{
+    public int u_card_collect_id { get; set; }
+}
+
+/// <summary>
+/// The ranking bracket shown; sent with the ranking request.
+/// </summary>
+public class EventRankingSession
+{
+    public int BorderId { get; set; }
+}
+
+public class ShopSession
+{
+    public int TabNumber { get; set; }
+    public int MedalExchangeId { get; set; }
+}
+
+public class StorySession
+{
+    public int SelectStoryId { get; set; }
+}
+
+public class StoryMapSession
+{
+    public int EpisodeId { get; set; }
+}
+
+/// <summary>
+/// The transfer ID and password typed on the data transfer forms; sent with the transfer requests.
+/// </summary>
+public class TransferSession
+{
+    public string private_code { get; set; }
+    public string password { get; set; }
+}
+
+/// <summary>
+/// The card attribute: passion, cool or pure. Team lists are ordered by it.
+/// </summary>
+public enum Attribute
+{
+    passion = 1,
+    cool = 2,
+    pure = 3,
+    PASSION = passion,
+    COOL = cool,
+    PURE = pure,
+}

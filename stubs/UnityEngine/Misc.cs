@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine (not the real engine): Input, Screen, AnimationCurve, UnityEvents.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // No device: fixed values.
+    public static class Input
+    {
+        public static Vector3 mousePosition => Vector3.zero;
+        public static int touchCount => 0;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static bool anyKey => false;
+        public static bool GetKeyDown(KeyCode key) => false;
+    }
+    public enum KeyCode { None = 0, Escape = 27, Return = 13 }
+
+    public static class Screen
+    {
+        public static int width => 640;
+        public static int height => 1136;
+        public static float dpi => 326f;
+    }
+
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+    }
+
+    // Hermite curve through its keys, as Unity evaluates one.
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+        public int length => keys.Length;
+        public Keyframe this[int index] => keys[index];
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0f;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+            {
+                Keyframe a = keys[i - 1], b = keys[i];
+                if (t > b.time) continue;
+                float dt = b.time - a.time;
+                if (dt <= 0f) return b.value;
+                float s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
+                return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * a.outTangent * dt
+                     + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * b.inTangent * dt;
+            }
+            return keys[keys.Length - 1].value;
+        }
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float tan = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, tan), new Keyframe(timeEnd, valueEnd, tan, 0));
+        }
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public void RemoveAllListeners() => calls.Clear();
+        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+    }
+}

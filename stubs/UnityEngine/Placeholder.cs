@@ -1,2 +1,0 @@
-namespace UnityEngine { public class Object {} }
-namespace UnityEngine.Events { public delegate void UnityAction(); }

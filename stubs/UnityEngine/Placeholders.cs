@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine (not the real engine): placeholder prefabs for assets the stand-in cannot read.
+using System;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    // A placeholder answers GetComponent<T>() by adding T (with its serialized object fields filled by
+    // blank placeholder children, as the editor's wiring would have) and transform.Find by making the child.
+    internal static class Placeholders
+    {
+        const int FillDepth = 3;   // automatic fills nest at most this deep
+        const int ArrayLength = 4;
+
+        internal static GameObject Prefab(string name) => new GameObject(name, false) { isPlaceholder = true };
+
+        internal static GameObject Child(GameObject parent, string name, int depth = 0)
+        {
+            var go = new GameObject(name, false) { isPlaceholder = true, placeholderDepth = depth };
+            go.transform.AttachTo(parent.transform, -1);
+            if (parent.inScene) go.InScene(true);
+            return go;
+        }
+
+        internal static Component AddFilled(GameObject go, Type type) => go.AddComponent(type, c => Fill(c, go));
+
+        static void Fill(Component c, GameObject go)
+        {
+            if (go.placeholderDepth >= FillDepth) return;
+            foreach (var f in Object.UserFields(c.GetType()))
+            {
+                if (f.IsInitOnly || !(f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField)))) continue;
+                var ft = f.FieldType;
+                if (ft.IsArray && Wanted(ft.GetElementType()))
+                {
+                    if (f.GetValue(c) is Array old && old.Length > 0) continue;
+                    var arr = Array.CreateInstance(ft.GetElementType(), ArrayLength);
+                    for (int i = 0; i < ArrayLength; i++) arr.SetValue(Make(go, f.Name + i, ft.GetElementType()), i);
+                    f.SetValue(c, arr);
+                }
+                else if (Wanted(ft) && f.GetValue(c) == null)
+                    f.SetValue(c, Make(go, f.Name, ft));
+            }
+        }
+        static bool Wanted(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract;
+        static object Make(GameObject parent, string name, Type t)
+        {
+            GameObject child = null;
+            foreach (var ch in parent.transform.children) if (ch.name == name && !ch.destroyed) { child = ch.gameObject; break; }
+            if (child == null) child = Child(parent, name, parent.placeholderDepth + 1);
+            return t == typeof(GameObject) ? (object)child : child.GetComponent(t);
+        }
+    }
+}

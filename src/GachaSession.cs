@@ -1,4 +1,3 @@
-using LANNEZO.Web;
 
 public class GachaSession
 {

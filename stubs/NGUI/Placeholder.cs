@@ -1,1 +1,0 @@
-namespace NGUI.Animation { public class Placeholder {} }

@@ -87,6 +87,11 @@ namespace UnityEngine
         public void RemoveClip(string name) => states.RemoveAll(s => s.name == name);
         public AnimationClip GetClip(string name) => states.Find(s => s.name == name)?.clip;
         public int GetClipCount() => states.Count;
+        internal void AddBlankClips(int n)
+        {
+            for (int i = 0; i < n; i++) State("clip" + i);
+            clip = states[0].clip;
+        }
         public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
     }
 }

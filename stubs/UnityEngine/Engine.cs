@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
+        internal static readonly List<System.Threading.Tasks.Task> fetches = new List<System.Threading.Tasks.Task>();
         static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         internal static double time, unscaledTime;
         internal static int frameCount;
@@ -30,6 +31,9 @@ namespace UnityEngine
             frameCount++;
             time += DeltaTime * timeScale;
             unscaledTime += DeltaTime;
+            // Fetches started before this frame are over by now, so runs repeat frame for frame.
+            foreach (var f in fetches) f.Wait(TimeSpan.FromSeconds(60));
+            fetches.Clear();
             for (int i = 0; i < behaviours.Count; i++) StartIfNew(behaviours[i]);
             for (int i = 0; i < behaviours.Count; i++)
             {

@@ -16,6 +16,8 @@ namespace UnityEngine
     }
     public enum KeyCode { None = 0, Escape = 27, Return = 13 }
 
+    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
     public static class Screen
     {
         public static int width => 640;

@@ -23,8 +23,11 @@ namespace UnityEngine
 
         internal static Component AddFilled(GameObject go, Type type) => go.AddComponent(type, c => Fill(c, go));
 
+        const int Clips = 16;      // blank clips on a placeholder Animation, enumerated in order
+
         static void Fill(Component c, GameObject go)
         {
+            if (c is Animation anim) anim.AddBlankClips(Clips);
             if (go.placeholderDepth >= FillDepth) return;
             foreach (var f in Object.UserFields(c.GetType()))
             {

@@ -20,7 +20,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            Task.Run(() => Fetch(postData, headers));
+            Engine.fetches.Add(Task.Run(() => Fetch(postData, headers)));
         }
 
         async Task Fetch(byte[] postData, Dictionary<string, string> headers)

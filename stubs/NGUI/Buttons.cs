@@ -8,7 +8,8 @@ public class UIButtonColor : MonoBehaviour
 {
     public enum State { Normal, Hover, Pressed, Disabled }
 
-    public GameObject tweenTarget;
+    /// <summary>The object whose widget shows the state; this object when unset.</summary>
+    public GameObject tweenTarget { get; set; }
     public Color hover = Color.white;
     public Color pressed = Color.grey;
     public Color disabledColor = Color.grey;
@@ -51,7 +52,8 @@ public class UIButtonColor : MonoBehaviour
         set => enabled = value;
     }
 
-    protected UIWidget TargetWidget => (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+    protected GameObject Target => tweenTarget != null ? tweenTarget : gameObject;
+    protected UIWidget TargetWidget => NGUITools.Existing<UIWidget>(Target.transform);
 
     /// <summary>Shows the state's colour at once (nothing is animated).</summary>
     public virtual void SetState(State state, bool instant)
@@ -101,7 +103,7 @@ public class UIButton : UIButtonColor
         {
             if (mIsEnabled == value) return;
             mIsEnabled = value;
-            var col = GetComponent<Collider>();
+            var col = NGUITools.Existing<Collider>(this);
             if (col != null) col.enabled = value;
             SetState(value ? State.Normal : State.Disabled, false);
         }
@@ -114,7 +116,7 @@ public class UIButton : UIButtonColor
         {
             if (mNormalSprite == null)
             {
-                var sp = TargetSprite;
+                var sp = NGUITools.Existing<UISprite>(Target.transform);
                 if (sp != null) mNormalSprite = sp.spriteName;
             }
             return mNormalSprite;
@@ -122,12 +124,11 @@ public class UIButton : UIButtonColor
         set
         {
             mNormalSprite = value;
-            var sp = TargetSprite;
+            // GetComponent: a placeholder prefab button gets the sprite its prefab would have had.
+            var sp = Target.GetComponent<UISprite>();
             if (sp != null && mState == State.Normal) sp.spriteName = value;
         }
     }
-
-    UISprite TargetSprite => (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UISprite>();
 
     /// <summary>Colours as UIButtonColor does, and shows the state's sprite when one is set.</summary>
     public override void SetState(State state, bool instant)
@@ -142,7 +143,7 @@ public class UIButton : UIButtonColor
             case State.Disabled: name = disabledSprite; break;
             default: name = normal; break;
         }
-        var sp = TargetSprite;
+        var sp = NGUITools.Existing<UISprite>(Target.transform);
         if (sp != null && !string.IsNullOrEmpty(name)) sp.spriteName = name;
     }
 

@@ -54,7 +54,7 @@ public static class NGUITools
         if (go == null) return null;
         var box = go.GetComponent<BoxCollider>();
         if (box == null) box = go.AddComponent<BoxCollider>();
-        var w = go.GetComponent<UIWidget>();
+        var w = Existing<UIWidget>(go.transform);
         if (w != null) box.size = new Vector3(w.width, w.height, 0f);
         return box;
     }
@@ -66,10 +66,18 @@ public static class NGUITools
     {
         for (; t != null; t = t.parent)
         {
-            var c = t.GetComponent<T>();
+            var c = Existing<T>(t);
             if (c != null) return c;
         }
         return null;
+    }
+
+    // The component if the object has one. Unlike GetComponent, this never adds one to a placeholder
+    // prefab object.
+    internal static T Existing<T>(Component c) where T : Component
+    {
+        var all = c.GetComponents<T>();
+        return all.Length > 0 ? all[0] : null;
     }
 
     /// <summary>The UIRoot's object above this one, or the topmost object.</summary>
@@ -83,8 +91,4 @@ public static class NGUITools
         return t.gameObject;
     }
 
-    /// <summary>No sound is played here.</summary>
-    public static AudioSource PlaySound(AudioClip clip) => null;
-
-    public static AudioSource PlaySound(AudioClip clip, float volume) => null;
 }

@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
@@ -207,8 +208,8 @@ public class UIGrid : MonoBehaviour
     }
 }
 
-/// <summary>Centres the scroll view above it on one of this object's children; starts on the
-/// nearest one.</summary>
+/// <summary>Centres the scroll view above it on one of this object's children. With no scroll view
+/// above, nothing moves but onCenter is still called.</summary>
 public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
@@ -218,41 +219,46 @@ public class UICenterOnChild : MonoBehaviour
     GameObject mCenteredObject;
     public GameObject centeredObject => mCenteredObject;
 
-    void Start() => Recenter();
+    UIScrollView ScrollView
+    {
+        get
+        {
+            var sv = NGUITools.FindInParents<UIScrollView>(transform);
+            return sv != null && sv.panel != null ? sv : null;
+        }
+    }
 
-    /// <summary>Centres on the active child nearest the view's centre.</summary>
+    /// <summary>Centres on the active child nearest the view's centre (a UIGrid here calls this
+    /// after each layout).</summary>
     public void Recenter()
     {
-        var sv = NGUITools.FindInParents<UIScrollView>(transform);
-        if (sv == null || sv.panel == null) return;
-        var c = sv.panel.finalClipRegion;
+        var sv = ScrollView;
+        var space = sv != null ? sv.transform : transform;
+        var c = sv != null ? sv.panel.finalClipRegion : new Vector4();
         Transform best = null;
         float bestDist = float.MaxValue;
         for (int i = 0; i < transform.childCount; i++)
         {
             var t = transform.GetChild(i);
             if (!t.gameObject.activeInHierarchy) continue;
-            var p = UISpace.ToSpace(sv.transform, t, Vector3.zero);
+            var p = UISpace.ToSpace(space, t, Vector3.zero);
             float d = (p.x - c.x) * (p.x - c.x) + (p.y - c.y) * (p.y - c.y);
             if (d < bestDist) { bestDist = d; best = t; }
         }
-        if (best != null) CenterOn(best, sv);
+        if (best != null) CenterOn(best);
     }
 
     /// <summary>Moves the scroll view so the target is in the view's centre, then calls onCenter.</summary>
     public void CenterOn(Transform target)
     {
-        var sv = NGUITools.FindInParents<UIScrollView>(transform);
-        if (sv != null && sv.panel != null) CenterOn(target, sv);
-    }
-
-    void CenterOn(Transform target, UIScrollView sv)
-    {
         if (target == null) return;
-        var c = sv.panel.finalClipRegion;
-        var p = UISpace.ToSpace(sv.transform, target, Vector3.zero);
-        var offset = new Vector3(sv.canMoveHorizontally ? p.x - c.x : 0f, sv.canMoveVertically ? p.y - c.y : 0f, 0f);
-        sv.MoveRelative(-offset);
+        var sv = ScrollView;
+        if (sv != null)
+        {
+            var c = sv.panel.finalClipRegion;
+            var p = UISpace.ToSpace(sv.transform, target, Vector3.zero);
+            sv.MoveRelative(new Vector3(sv.canMoveHorizontally ? c.x - p.x : 0f, sv.canMoveVertically ? c.y - p.y : 0f, 0f));
+        }
         mCenteredObject = target.gameObject;
         onCenter?.Invoke(mCenteredObject);
     }

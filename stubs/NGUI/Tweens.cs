@@ -36,7 +36,7 @@ public abstract class UITweener : MonoBehaviour
 
     protected virtual void Update()
     {
-        float time = Time.time;
+        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
         if (!mStarted)
         {
             mStarted = true;
@@ -44,7 +44,7 @@ public abstract class UITweener : MonoBehaviour
         }
         if (time < mStartTime) return;
 
-        float step = duration > 0f ? Time.deltaTime / duration : 1f;
+        float step = duration > 0f ? (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) / duration : 1f;
         mFactor += mForward ? step : -step;
 
         if (style == Style.Loop)
@@ -205,7 +205,7 @@ public class TweenAlpha : UITweener
     {
         get
         {
-            if (mRect == null) mRect = GetComponent<UIRect>();
+            if (mRect == null) mRect = NGUITools.Existing<UIRect>(this);
             if (mRect == null) mRect = GetComponentInChildren<UIRect>();
             return mRect;
         }
@@ -259,7 +259,7 @@ public class UIPlayTween : MonoBehaviour
 {
     public static UIPlayTween current;
 
-    public GameObject tweenTarget;
+    public GameObject tweenTarget { get; set; }
     public int tweenGroup;
     public bool includeChildren;
     public List<EventDelegate> onFinished = new List<EventDelegate>();

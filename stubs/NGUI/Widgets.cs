@@ -81,7 +81,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIBasicSprite
 {
-    public UIAtlas atlas;
+    public UIAtlas atlas { get; set; }
     public string spriteName;
 
     /// <summary>Takes the sprite's size from the atlas when the atlas knows it.</summary>
@@ -126,7 +126,7 @@ public class UILabel : UIWidget
 
     public int fontSize = 16;
     public FontStyle fontStyle = FontStyle.Normal;
-    public UIFont bitmapFont;
+    public UIFont bitmapFont { get; set; }
     public Font trueTypeFont;
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     public Overflow overflowMethod = Overflow.ShrinkContent;
@@ -174,22 +174,14 @@ public class UIPanel : UIRect
         }
     }
 
-    /// <summary>The clipped size, or the root's screen size when the panel does not clip.</summary>
-    public Vector2 GetViewSize()
-    {
-        if (clipping != UIDrawCall.Clipping.None) return new Vector2(baseClipRegion.z, baseClipRegion.w);
-        var root = NGUITools.FindInParents<UIRoot>(transform);
-        return root != null ? new Vector2(root.manualWidth, root.manualHeight) : new Vector2(UIRoot.DefaultWidth, UIRoot.DefaultHeight);
-    }
+    /// <summary>The clipped size, or the screen's size when the panel does not clip.</summary>
+    public Vector2 GetViewSize() => clipping != UIDrawCall.Clipping.None
+        ? new Vector2(baseClipRegion.z, baseClipRegion.w)
+        : new Vector2(Screen.width, Screen.height);
 }
 
-/// <summary>The top of the UI hierarchy; holds the virtual screen size.</summary>
-public class UIRoot : MonoBehaviour
-{
-    public const int DefaultWidth = 1280, DefaultHeight = 720;
-    public int manualWidth = DefaultWidth;
-    public int manualHeight = DefaultHeight;
-}
+/// <summary>The top of the UI hierarchy.</summary>
+public class UIRoot : MonoBehaviour { }
 
 /// <summary>The UI camera. Taps are delivered by the host as messages; this keeps the event mask
 /// (a layer mask as an int, -1 for all) and the touch being handled.</summary>

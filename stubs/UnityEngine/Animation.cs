@@ -24,7 +24,6 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public bool enabled { get => isPlaying; set { if (value && !playing) Begin(); else if (!value) playing = false; } }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public float length => clip.length;
         public float time
@@ -52,7 +51,6 @@ namespace UnityEngine
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         // A state for any name: the object's clips are not known to the stand-in.
@@ -68,7 +66,6 @@ namespace UnityEngine
         string DefaultName => clip != null ? clip.name : states.Count > 0 ? states[0].name : "Default";
 
         public bool Play() => Play(DefaultName);
-        public bool Play(PlayMode mode) => Play(DefaultName, mode);
         public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
         public bool Play(string animation, PlayMode mode)
         {
@@ -76,17 +73,12 @@ namespace UnityEngine
             State(animation).Begin();
             return true;
         }
-        public void CrossFade(string animation) => Play(animation);
         public void Stop() { foreach (var s in states) s.playing = false; }
         public void Stop(string name) => State(name).playing = false;
         public void Rewind() { foreach (var s in states) s.startTime = Engine.time; }
-        public void Sample() { }
         public bool isPlaying => states.Exists(s => s.isPlaying);
         public bool IsPlaying(string name) => states.Exists(s => s.name == name && s.isPlaying);
         public void AddClip(AnimationClip c, string newName) { var s = State(newName); s.clip = c; }
-        public void RemoveClip(string name) => states.RemoveAll(s => s.name == name);
-        public AnimationClip GetClip(string name) => states.Find(s => s.name == name)?.clip;
-        public int GetClipCount() => states.Count;
         internal void AddBlankClips(int n)
         {
             for (int i = 0; i < n; i++) State("clip" + i);

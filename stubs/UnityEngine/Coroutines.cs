@@ -39,8 +39,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; } = true;
         public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     // One running coroutine: a stack of enumerators (a yielded IEnumerator runs on top until it ends).

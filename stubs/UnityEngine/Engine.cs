@@ -221,7 +221,6 @@ namespace UnityEngine
         public static float unscaledTime => (float)Engine.unscaledTime;
         public static float unscaledDeltaTime => Engine.DeltaTime;
         public static float realtimeSinceStartup => (float)Engine.unscaledTime;
-        public static float timeSinceLevelLoad => (float)Engine.time;
         public static int frameCount => Engine.frameCount;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -231,18 +230,14 @@ namespace UnityEngine
     {
         public static void Log(object message) => Engine.Write(Str(message));
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Engine.Write("Warning: " + Str(message));
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Engine.Write("Error: " + Str(message));
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Engine.Write("Exception: " + exception);
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static bool isDebugBuild => true;
         static string Str(object o) => o == null ? "Null" : o.ToString();
     }
 }

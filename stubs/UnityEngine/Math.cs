@@ -319,6 +319,5 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static float value => (float)rng.NextDouble();
         public static void InitState(int seed) => rng = new System.Random(seed);
-        public static int seed { set => InitState(value); }
     }
 }

@@ -7,14 +7,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool anyKey => false;
-        public static bool GetKeyDown(KeyCode key) => false;
     }
-    public enum KeyCode { None = 0, Escape = 27, Return = 13 }
 
     public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
@@ -22,7 +15,6 @@ namespace UnityEngine
     {
         public static int width => 640;
         public static int height => 1136;
-        public static float dpi => 326f;
     }
 
     public struct Keyframe
@@ -55,28 +47,10 @@ namespace UnityEngine
             }
             return keys[keys.Length - 1].value;
         }
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float tan = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, tan), new Keyframe(timeEnd, valueEnd, tan, 0));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
     }
 }
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-    }
 }

@@ -34,10 +34,18 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
-            Engine.QueueDestroy(obj, Time.time + t);
+            if (IsAsset(obj)) AssetError();
+            else Engine.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (!allowDestroyingAssets && IsAsset(obj)) AssetError();
+            else Engine.DestroyNow(obj);
+        }
+        // Prefabs (loaded, not instantiated) are assets, which Unity refuses to destroy without leave.
+        static bool IsAsset(Object obj) => obj is GameObject g ? !g.inScene : obj is Component c && !c.gameObject.inScene;
+        static void AssetError() => Debug.LogError("Destroying assets is not permitted to avoid data loss.\nIf you really want to remove an asset use DestroyImmediate (theObject, true);");
         public static void DestroyObject(Object obj) => Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target)
@@ -76,7 +84,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             if (parent != null) root.transform.SetParent(parent, worldStays);
             if (place != null) { root.transform.position = place.Value.Item1; root.transform.rotation = place.Value.Item2; }
-            root.InScene(true);
+            if (parent == null || parent.gameObject.inScene) root.InScene(true);
             return (Object)map[original];
         }
 
@@ -95,6 +103,7 @@ namespace UnityEngine
                 nc.gameObject = go;
                 if (c is Behaviour b) ((Behaviour)nc).enabledFlag = b.enabledFlag;
                 go.components.Add(nc);
+                if (nc is MonoBehaviour mb) Engine.behaviours.Add(mb);
                 map[c] = nc;
             }
             foreach (var child in st.children)

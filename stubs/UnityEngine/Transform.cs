@@ -59,8 +59,6 @@ namespace UnityEngine
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public Vector3 position
         {
@@ -74,15 +72,11 @@ namespace UnityEngine
         }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Matrix4x4 localToWorldMatrix =>
+            parentTf == null ? Matrix4x4.TRS(localPosition, localRotation, localScale) : parentTf.localToWorldMatrix * Matrix4x4.TRS(localPosition, localRotation, localScale);
+        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
         public Vector3 lossyScale => parentTf == null ? localScale : Vector3.Scale(parentTf.lossyScale, localScale);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
-        public void Translate(Vector3 v) => localPosition += localRotation * v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

@@ -70,6 +70,7 @@ namespace UnityEngine
                 loaded[(path, type)] = asset = Placeholder(System.IO.Path.GetFileName(path), type);
             return asset;
         }
+        internal static void Forget() => loaded.Clear();
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
         // A blank asset of the asked type; prefabs (GameObject, or a component on one) are placeholder objects.

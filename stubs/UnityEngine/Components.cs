@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Camera c in FindObjectsOfType(typeof(Camera))) if (c.tag == "MainCamera") return c;
+                foreach (Camera c in FindObjectsOfType(typeof(Camera))) if (c.enabled && c.tag == "MainCamera") return c;
                 return null;
             }
         }

@@ -90,7 +90,8 @@ namespace UnityEngine
             }
         }
 
-        // Destroys everything and starts time again (for tests); PlayerPrefs are read again on next use.
+        // Destroys everything and starts time again (for tests); PlayerPrefs are read again on next use,
+        // Resources.Load makes fresh placeholders.
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) DestroyNow(r);
@@ -98,6 +99,7 @@ namespace UnityEngine
             time = unscaledTime = 0; frameCount = 0; timeScale = 1f;
             PlayerPrefs.Forget();
             Random.Restart();
+            Resources.Forget();
             Log.Clear();
         }
 

@@ -51,7 +51,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            if (go == null) return;
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go.keepOnLoad = true;
         }
 
         // Instantiate: GameObjects and Components copy the whole GameObject tree; other objects are cloned shallowly.
@@ -147,7 +149,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (type.IsSerializable && type.Assembly != typeof(object).Assembly)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
             {
                 var n = Activator.CreateInstance(type, true);
                 map[v] = n;
@@ -162,7 +164,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        // Active objects and enabled components in the scene, as Unity answers.
+        // Components and objects on active scene objects, as Unity answers.
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -172,7 +174,7 @@ namespace UnityEngine
                     if (!go.activeInHierarchy) continue;
                     if (type.IsInstanceOfType(go)) found.Add(go);
                     foreach (var c in go.components)
-                        if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                        if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
                 }
             return found.ToArray();
         }

@@ -1,15 +1,17 @@
 // Stand-in for the Unity engine (not the real engine): placeholder prefabs for assets the stand-in cannot read.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
 {
     // A placeholder answers GetComponent<T>() by adding T (with its serialized object fields filled by
-    // blank placeholder children, as the editor's wiring would have) and transform.Find by making the child.
+    // blank placeholder children, as the editor's wiring would have; arrays and lists get a few) and transform.Find by making the child.
     internal static class Placeholders
     {
         const int FillDepth = 3;   // automatic fills nest at most this deep
-        const int ArrayLength = 4;
+        const int ArrayLength = 4;  // elements in a filled array or list field
 
         internal static GameObject Prefab(string name) => new GameObject(name, false) { isPlaceholder = true };
 
@@ -31,7 +33,7 @@ namespace UnityEngine
             if (go.placeholderDepth >= FillDepth) return;
             foreach (var f in Object.UserFields(c.GetType()))
             {
-                if (f.IsInitOnly || !(f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.IsInitOnly || !(f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(SerializeField)))) continue;
                 var ft = f.FieldType;
                 if (ft.IsArray && Wanted(ft.GetElementType()))
                 {
@@ -39,6 +41,13 @@ namespace UnityEngine
                     var arr = Array.CreateInstance(ft.GetElementType(), ArrayLength);
                     for (int i = 0; i < ArrayLength; i++) arr.SetValue(Make(go, f.Name + i, ft.GetElementType()), i);
                     f.SetValue(c, arr);
+                }
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Wanted(ft.GetGenericArguments()[0]))
+                {
+                    if (f.GetValue(c) is IList old && old.Count > 0) continue;
+                    var list = (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < ArrayLength; i++) list.Add(Make(go, f.Name + i, ft.GetGenericArguments()[0]));
+                    f.SetValue(c, list);
                 }
                 else if (Wanted(ft) && f.GetValue(c) == null)
                     f.SetValue(c, Make(go, f.Name, ft));

@@ -34,16 +34,26 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
-            Engine.QueueDestroy(obj, Time.time + t);
+            if (IsAsset(obj)) AssetError();
+            else Engine.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (!allowDestroyingAssets && IsAsset(obj)) AssetError();
+            else Engine.DestroyNow(obj);
+        }
+        // Prefabs (loaded, not instantiated) are assets, which Unity refuses to destroy without leave.
+        static bool IsAsset(Object obj) => obj is GameObject g ? !g.inScene : obj is Component c && !c.gameObject.inScene;
+        static void AssetError() => Debug.LogError("Destroying assets is not permitted to avoid data loss.\nIf you really want to remove an asset use DestroyImmediate (theObject, true);");
         public static void DestroyObject(Object obj) => Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            if (go == null) return;
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go.keepOnLoad = true;
         }
 
         // Instantiate: GameObjects and Components copy the whole GameObject tree; other objects are cloned shallowly.
@@ -76,7 +86,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             if (parent != null) root.transform.SetParent(parent, worldStays);
             if (place != null) { root.transform.position = place.Value.Item1; root.transform.rotation = place.Value.Item2; }
-            root.InScene(true);
+            if (parent == null || parent.gameObject.inScene) root.InScene(true);
             return (Object)map[original];
         }
 
@@ -95,6 +105,7 @@ namespace UnityEngine
                 nc.gameObject = go;
                 if (c is Behaviour b) ((Behaviour)nc).enabledFlag = b.enabledFlag;
                 go.components.Add(nc);
+                if (nc is MonoBehaviour mb) Engine.behaviours.Add(mb);
                 map[c] = nc;
             }
             foreach (var child in st.children)
@@ -138,7 +149,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (type.IsSerializable && type.Assembly != typeof(object).Assembly)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
             {
                 var n = Activator.CreateInstance(type, true);
                 map[v] = n;
@@ -153,7 +164,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        // Active objects and enabled components in the scene, as Unity answers.
+        // Components and objects on active scene objects, as Unity answers.
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -163,7 +174,7 @@ namespace UnityEngine
                     if (!go.activeInHierarchy) continue;
                     if (type.IsInstanceOfType(go)) found.Add(go);
                     foreach (var c in go.components)
-                        if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                        if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
                 }
             return found.ToArray();
         }

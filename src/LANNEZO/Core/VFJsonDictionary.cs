@@ -32,6 +32,20 @@ namespace LANNEZO.Core
 			return int.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), out result) ? result : defaultValue;
 		}
 
+		// The enum member's name is the key.
+		public object this[Enum key]
+		{
+			get { return this[key.ToString()]; }
+			set { this[key.ToString()] = value; }
+		}
+
+		// A missing value reads as false.
+		public bool GetBool(Enum key)
+		{
+			object value;
+			return TryGetValue(key.ToString(), out value) && value != null && Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
 		public string GetString(Enum key, string defaultValue)
 		{
 			object value;

@@ -1,0 +1,39 @@
+/// <summary>
+/// Panel depths (the value) and names (the member) of a screen's layers: the scene's panels, the
+/// header above them, semi-popups above that, popups above those, and the tutorial mask on top.
+/// Within each group: base (mask, frame), controls, scroll view, foreground.
+/// </summary>
+public enum NewPanelDepth
+{
+	SceneBase = 0,
+	Control = 1,
+	ScrollView = 2,
+	Foreground = 3,
+
+	Header = 1000,
+
+	SemiPopupBase = 3990,
+	SemiPopupControl = 3991,
+	SemiPopupScrollView = 3992,
+	SemiPopupForeground = 3993,
+
+	PopupBase = 5000,
+	PopupControl = 5001,
+	PopupScrollView = 5002,
+	PopupForeground = 5003,
+
+	TutorialMask = 9000,
+}
+
+/// <summary>Widget depths (and names) inside a popup, from the screen mask up to button labels.</summary>
+public enum PopupDepth
+{
+	Mask = 0,
+	Background = 1,
+	Line = 2,
+	Label = 3,
+	OKButton = 5,
+	NGButton = 6,
+	OtherButton = 7,
+	ButtonLabel = 8,
+}

@@ -22,4 +22,14 @@ public static class StringUtil
 	{
 		return "[b]" + text + "[/b]";
 	}
+
+	public static IVFMessage AddBoldTags(IVFMessage message)
+	{
+		return new VFMessage(AddBoldTags(message.Message), message.Type);
+	}
+
+	public static IVFMessage GetBoldAndFormatNumberMessage(int number)
+	{
+		return new VFMessage(AddBoldTags(FormatNumber(number)));
+	}
 }

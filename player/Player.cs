@@ -1,0 +1,97 @@
+// Does the Unity player's part and no more: starts the game's start class on the frame loop, then
+// reads commands from standard input, one a line, running frames between them:
+//   tap PATH | type PATH TEXT | frames N | dump | quit
+// PATH is an object's path from its root, as dump prints it.
+using System;
+using System.Linq;
+using System.Threading;
+using LANNEZO.Core;
+using UnityEngine;
+
+static class Player
+{
+    static void Main()
+    {
+        new GameObject("GameMain").AddComponent<GameMain>();
+        Settle();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            switch (words[0])
+            {
+                case "tap":
+                    var tapped = Find(words.Length > 1 ? line.Trim().Substring(4) : "");
+                    if (tapped == null) break;
+                    tapped.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                    tapped.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                    tapped.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    Settle();
+                    break;
+                case "type":
+                    var input = words.Length > 2 ? Find(words[1]) : null;
+                    var field = input == null ? null : input.GetComponent<UIInput>();
+                    if (field == null) { Console.WriteLine("no input there"); break; }
+                    field.value = words[2];
+                    field.Submit();
+                    Settle();
+                    break;
+                case "frames":
+                    for (int i = int.Parse(words[1]); i > 0; i--) Frame();
+                    break;
+                case "dump":
+                    foreach (var root in Engine.Roots.Where(r => r.activeSelf)) Dump(root.transform, root.name);
+                    break;
+                case "quit":
+                    return;
+                default:
+                    Console.WriteLine("commands: tap PATH | type PATH TEXT | frames N | dump | quit");
+                    break;
+            }
+        }
+    }
+
+    static void Frame()
+    {
+        Engine.Frame();
+        Thread.Sleep(2);
+    }
+
+    // Runs frames until no request is queued or running, then a second more for effects to end.
+    static void Settle()
+    {
+        for (int i = 0; i < 3000 && VFApiConnectManager.HasTask(); i++) Frame();
+        for (int i = 0; i < 30; i++) Frame();
+    }
+
+    static GameObject Find(string path)
+    {
+        var names = path.Split('/');
+        var node = Engine.Roots.FirstOrDefault(r => r.activeSelf && r.name == names[0]);
+        for (int i = 1; node != null && i < names.Length; i++)
+        {
+            node = node.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.name == names[i]);
+        }
+        if (node == null) Console.WriteLine("not found: " + path);
+        return node;
+    }
+
+    static void Dump(Transform node, string path)
+    {
+        var line = path;
+        var label = node.GetComponent<UILabel>();
+        if (label != null) line += "  label \"" + label.text + "\"";
+        var sprite = node.GetComponent<UISprite>();
+        if (sprite != null) line += "  sprite " + sprite.spriteName;
+        var texture = node.GetComponent<UITexture>();
+        if (texture != null && texture.mainTexture != null) line += "  texture " + texture.mainTexture.name;
+        var button = node.GetComponent<UIButton>();
+        if (button != null) line += button.isEnabled ? "  button" : "  button (disabled)";
+        Console.WriteLine(line);
+        foreach (Transform child in node)
+        {
+            if (child.gameObject.activeSelf) Dump(child, path + "/" + child.name);
+        }
+    }
+}

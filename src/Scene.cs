@@ -1,0 +1,27 @@
+using LANNEZO.Core;
+
+/// <summary>
+/// The game's scenes; Scene.X.Move() leaves the current scene for X. Scenes whose screens are not
+/// part of this project load empty.
+/// </summary>
+public static class Scene
+{
+    public static readonly IVFScene EventMypage = new EmptyScene();
+    public static readonly IVFScene EventRanking = new EmptyScene();
+    public static readonly IVFScene EventBattleOffer = new EmptyScene();
+    public static readonly IVFScene EventRoutine = new EmptyScene();
+    public static readonly IVFScene MyPartner = new EmptyScene();
+    public static readonly IVFScene StorySns = new EmptyScene();
+
+    class EmptyScene : AbstractVFScene
+    {
+        public override System.Collections.Generic.IList<IVFPanelBuilder> PanelList { get { return new IVFPanelBuilder[0]; } }
+    }
+}
+
+/// <summary>
+/// A scene of the story part of the game.
+/// </summary>
+public abstract class AbstractStoryScene : AbstractVFScene
+{
+}

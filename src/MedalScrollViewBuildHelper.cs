@@ -31,7 +31,7 @@ public static class MedalScrollViewBuildHelper
   public static VFScrollViewBuilder CreateScrollView(
     int width = 380 ,
     int height = 428 ,
-    VFPosition position = null)
+    VFPosition? position = null)
   {
     ScrollViewHeight = height;
     var builder = new VFScrollViewBuilder();
@@ -59,7 +59,7 @@ public static class MedalScrollViewBuildHelper
   /// <summary>
   /// スクロールバープレハブ作成
   /// </summary>
-  public static IVFGameObjectBuilder CreateScrollBarPrefabBuilder(VFPosition position = null)
+  public static IVFGameObjectBuilder CreateScrollBarPrefabBuilder(VFPosition? position = null)
   {
     var builder = new VFPrefabBuilder();
     var prefab = new LoadVerticalScrollbarPrefab();

@@ -6,6 +6,10 @@ public static class ResourceDirectory
 	public static readonly IVFLocalDirectory EventMypage = new VFResourceDirectory("Images/EventMypage/");
 	public static readonly IVFLocalDirectory Download = new VFResourceDirectory("Download/");
 
+	// Prefabs (loaded with Resources.Load).
+	public static readonly IVFLocalDirectory Prefab = new VFResourceDirectory("Prefab/");
+	public static readonly IVFLocalDirectory EffectPrefab = new VFResourceDirectory("Prefab/Effect/");
+
 	// Atlas prefabs (loaded with Resources.Load).
 	public static readonly IVFLocalDirectory GachaAtlas = new VFResourceDirectory("Atlas/GachaAtlas/");
 	public static readonly IVFLocalDirectory MemoAtlas = new VFResourceDirectory("Atlas/MemoAtlas/");

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using LANNEZO.Core;
 using EventOfferBattle;
 
 namespace EventOfferBattle

@@ -15,7 +15,7 @@ namespace LANNEZO.Core
 		public string FileName { get { return System.IO.Path.GetFileNameWithoutExtension(Name); } }
 		public string Path { get { return LocalDir.Name + FileName; } }
 		public string PathWithExtention { get { return LocalDir.GetPath(Name); } }
-		public string Url { get { return ServerDir != null ? ServerDir.GetPath(Name) : VFResourceDirectory.ServerRoot + LocalDir.Name + Name; } }
+		public string Url { get { return ServerDir != null ? ServerDir.GetPath(Name) : SolteDor.Core.VCAppConfig.ServerUrl + LocalDir.Name + Name; } }
 		public bool IsAssetBundle { get { return LocalDir is IVFAssetBundle; } }
 		public IVFAssetBundle AssetBundle { get { return LocalDir as IVFAssetBundle; } }
 	}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace LANNEZO.Core
@@ -8,12 +7,6 @@ namespace LANNEZO.Core
 	{
 		public static readonly IVFLocalDirectory UnitPrefab = new VFResourceDirectory("Prefab/Unit/");
 		public static readonly IVFLocalDirectory Images = new VFResourceDirectory("Images/");
-
-		/// <summary>The server's base URL (GAME_SERVER_URL).</summary>
-		public static string ServerRoot
-		{
-			get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8765/"; }
-		}
 
 		public VFResourceDirectory(string name)
 		{

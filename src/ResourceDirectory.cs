@@ -1,6 +1,6 @@
 using LANNEZO.Core;
 
-/// <summary>The game's local folders (under Application.persistentDataPath; same paths on the server).</summary>
+/// <summary>The game's local folders (in the download folder under Application.persistentDataPath; same paths under the server's download root).</summary>
 public static class ResourceDirectory
 {
 	public static readonly IVFLocalDirectory EventMypage = new VFResourceDirectory("Images/EventMypage/");
@@ -28,7 +28,7 @@ public static class ResourceDirectory
 	public static readonly IVFLocalDirectory Tutorial = new VFResourceDirectory("Images/Tutorial/");
 }
 
-/// <summary>The game's asset bundles (files under persistentDataPath/AssetBundle/).</summary>
+/// <summary>The game's asset bundles (files in the download folder's AssetBundle/).</summary>
 public static class ResourceAssetBundle
 {
 	public static readonly IVFAssetBundle EventBonus = new VFAssetBundle("event_bonus.unity3d");

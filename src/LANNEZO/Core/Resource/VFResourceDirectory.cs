@@ -1,8 +1,12 @@
-using UnityEngine;
+using SolteDor.Core;
 
 namespace LANNEZO.Core
 {
-	/// <summary>A folder under Application.persistentDataPath (and the same path under the server root).</summary>
+	/// <summary>
+	/// A folder of downloaded files: under the download save root in Application.persistentDataPath,
+	/// and at the same path under the server's download root (VCAppConfig), where the DLC updater
+	/// and VFDownloadDao put and fetch them.
+	/// </summary>
 	public class VFResourceDirectory : IVFLocalDirectory
 	{
 		public static readonly IVFLocalDirectory UnitPrefab = new VFResourceDirectory("Prefab/Unit/");
@@ -17,11 +21,11 @@ namespace LANNEZO.Core
 
 		public string GetPath(string name)
 		{
-			return System.IO.Path.Combine(Application.persistentDataPath, Name + name);
+			return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_SAVE_ROOT + Name + name;
 		}
 	}
 
-	/// <summary>An asset bundle file under persistentDataPath/AssetBundle/, loaded with WWW.</summary>
+	/// <summary>An asset bundle file in the download folder's AssetBundle/, loaded with WWW.</summary>
 	public class VFAssetBundle : IVFAssetBundle
 	{
 		readonly string FileName;
@@ -33,7 +37,7 @@ namespace LANNEZO.Core
 
 		/// <summary>Asset keys of this bundle start with this.</summary>
 		public string Name { get { return "AssetBundle/" + System.IO.Path.GetFileNameWithoutExtension(FileName) + "/"; } }
-		public string Path { get { return System.IO.Path.Combine(Application.persistentDataPath, "AssetBundle", FileName); } }
+		public string Path { get { return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_SAVE_ROOT + "AssetBundle/" + FileName; } }
 		public string WWWPath { get { return "file://" + Path; } }
 
 		/// <summary>An asset's local file is the bundle itself.</summary>

@@ -13,19 +13,12 @@ public class UIButtonColor : MonoBehaviour
     public Color hover = Color.white;
     public Color pressed = Color.grey;
     public Color disabledColor = Color.grey;
-    public float duration = 0.2f;
 
     protected State mState = State.Normal;
     Color mDefaultColor;
     bool mColorKnown;
 
-    public State state
-    {
-        get => mState;
-        set => SetState(value, false);
-    }
-
-    /// <summary>The target widget's colour in the normal state.</summary>
+    /// <summary>The target widget's colour in the normal state (its colour when first needed).</summary>
     public Color defaultColor
     {
         get
@@ -37,12 +30,6 @@ public class UIButtonColor : MonoBehaviour
                 mColorKnown = true;
             }
             return mDefaultColor;
-        }
-        set
-        {
-            mDefaultColor = value;
-            mColorKnown = true;
-            if (mState == State.Normal) ApplyColor(value);
         }
     }
 
@@ -89,8 +76,6 @@ public class UIButton : UIButtonColor
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    public string hoverSprite;
-    public string pressedSprite;
     public string disabledSprite;
     string mNormalSprite;
     bool mIsEnabled = true;
@@ -135,14 +120,7 @@ public class UIButton : UIButtonColor
     {
         var normal = normalSprite;
         base.SetState(state, instant);
-        string name;
-        switch (state)
-        {
-            case State.Hover: name = hoverSprite; break;
-            case State.Pressed: name = pressedSprite; break;
-            case State.Disabled: name = disabledSprite; break;
-            default: name = normal; break;
-        }
+        string name = state == State.Disabled ? disabledSprite : state == State.Normal ? normal : null;
         var sp = NGUITools.Existing<UISprite>(Target.transform);
         if (sp != null && !string.IsNullOrEmpty(name)) sp.spriteName = name;
     }
@@ -163,26 +141,17 @@ public class UIEventListener : MonoBehaviour
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    public object parameter;
     public VoidDelegate onClick;
-    public VoidDelegate onDoubleClick;
     public BoolDelegate onPress;
-    public BoolDelegate onHover;
-    public BoolDelegate onSelect;
     public VoidDelegate onDragStart;
     public VectorDelegate onDrag;
     public VoidDelegate onDragEnd;
-    public VoidDelegate onSubmit;
 
     void OnClick() => onClick?.Invoke(gameObject);
-    void OnDoubleClick() => onDoubleClick?.Invoke(gameObject);
     void OnPress(bool isPressed) => onPress?.Invoke(gameObject, isPressed);
-    void OnHover(bool isOver) => onHover?.Invoke(gameObject, isOver);
-    void OnSelect(bool selected) => onSelect?.Invoke(gameObject, selected);
     void OnDragStart() => onDragStart?.Invoke(gameObject);
     void OnDrag(Vector2 delta) => onDrag?.Invoke(gameObject, delta);
     void OnDragEnd() => onDragEnd?.Invoke(gameObject);
-    void OnSubmit() => onSubmit?.Invoke(gameObject);
 
     /// <summary>The object's listener, added if it has none.</summary>
     public static UIEventListener Get(GameObject go)

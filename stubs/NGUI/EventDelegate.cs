@@ -11,10 +11,7 @@ public class EventDelegate
     /// <summary>Removed from its list after it has run once.</summary>
     public bool oneShot;
 
-    public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public bool isValid => mCallback != null;
 
     public bool Execute()
     {

@@ -13,7 +13,6 @@ public class UIScrollView : MonoBehaviour
 
     public Movement movement = Movement.Horizontal;
     public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-    public bool restrictWithinPanel = true;
     public bool disableDragIfFits;
     public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
     public UIProgressBar horizontalScrollBar;
@@ -164,15 +163,12 @@ public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
     public enum Sorting { None, Alphabetic }
-    public delegate void OnReposition();
-
     public Arrangement arrangement = Arrangement.Horizontal;
     public Sorting sorting = Sorting.None;
     /// <summary>Cells per row (or column); 0 puts all in one line.</summary>
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public OnReposition onReposition;
 
     void Update()
     {
@@ -201,7 +197,6 @@ public class UIGrid : MonoBehaviour
             if (maxPerLine > 0 && ++x >= maxPerLine) { x = 0; y++; }
             else if (maxPerLine <= 0) x++;
         }
-        onReposition?.Invoke();
         // A UICenterOnChild on the grid centres again on the laid-out children.
         foreach (var center in GetComponents<UICenterOnChild>())
             if (center.enabled) center.Recenter();

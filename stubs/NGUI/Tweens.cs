@@ -19,7 +19,6 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted;
@@ -112,17 +111,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void SetOnFinished(EventDelegate.Callback del) => EventDelegate.Set(onFinished, del);
-    public void SetOnFinished(EventDelegate del)
-    {
-        onFinished.Clear();
-        onFinished.Add(del);
-    }
     public void AddOnFinished(EventDelegate.Callback del) => EventDelegate.Add(onFinished, del);
-    public void AddOnFinished(EventDelegate del)
-    {
-        if (!onFinished.Contains(del)) onFinished.Add(del);
-    }
-    public void RemoveOnFinished(EventDelegate del) => onFinished.Remove(del);
 
     /// <summary>The object's T (added if absent), set to play once, forward, from the start.</summary>
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -260,8 +249,6 @@ public class UIPlayTween : MonoBehaviour
     public static UIPlayTween current;
 
     public GameObject tweenTarget { get; set; }
-    public int tweenGroup;
-    public bool includeChildren;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     readonly List<UITweener> mTweens = new List<UITweener>();
@@ -271,9 +258,8 @@ public class UIPlayTween : MonoBehaviour
     {
         var go = tweenTarget != null ? tweenTarget : gameObject;
         mTweens.Clear();
-        foreach (var t in includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>())
+        foreach (var t in go.GetComponents<UITweener>())
         {
-            if (t.tweenGroup != tweenGroup) continue;
             t.Play(forward);
             mTweens.Add(t);
         }

@@ -45,7 +45,6 @@ public class UIBasicSprite : UIWidget
     public FillDirection fillDirection = FillDirection.Radial360;
     public AdvancedType centerType = AdvancedType.Sliced;
     public Flip flip = Flip.Nothing;
-    public bool invert;
 
     float mFillAmount = 1f;
     public float fillAmount
@@ -97,7 +96,6 @@ public class UISprite : UIBasicSprite
 public class UITexture : UIBasicSprite
 {
     public Texture mainTexture;
-    public Material material;
     public bool fixedAspect;
 
     /// <summary>Takes the size of the texture.</summary>
@@ -127,7 +125,6 @@ public class UILabel : UIWidget
     public int fontSize = 16;
     public FontStyle fontStyle = FontStyle.Normal;
     public UIFont bitmapFont { get; set; }
-    public Font trueTypeFont;
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     public Overflow overflowMethod = Overflow.ShrinkContent;
     public Effect effectStyle = Effect.None;
@@ -148,7 +145,6 @@ public class UIDrawCall
 public class UIPanel : UIRect
 {
     public int depth;
-    public int sortingOrder;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     /// <summary>x, y: centre; z, w: size, in the panel's own space.</summary>
     public Vector4 baseClipRegion;
@@ -184,20 +180,8 @@ public class UIPanel : UIRect
 public class UIRoot : MonoBehaviour { }
 
 /// <summary>The UI camera. Taps are delivered by the host as messages; this keeps the event mask
-/// (a layer mask as an int, -1 for all) and the touch being handled.</summary>
+/// (a layer mask as an int, -1 for all layers) for the host to consult.</summary>
 public class UICamera : MonoBehaviour
 {
-    public class MouseOrTouch
-    {
-        public Vector2 pos;
-        public Vector2 delta;
-        public Vector2 totalDelta;
-        public GameObject current;
-        public GameObject pressed;
-    }
-
-    public static UICamera current;
-    public static MouseOrTouch currentTouch;
-
     public int eventReceiverMask = -1;
 }

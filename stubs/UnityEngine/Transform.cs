@@ -72,9 +72,6 @@ namespace UnityEngine
         }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Matrix4x4 localToWorldMatrix =>
-            parentTf == null ? Matrix4x4.TRS(localPosition, localRotation, localScale) : parentTf.localToWorldMatrix * Matrix4x4.TRS(localPosition, localRotation, localScale);
-        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
         public Vector3 lossyScale => parentTf == null ? localScale : Vector3.Scale(parentTf.lossyScale, localScale);
 
 

@@ -16,6 +16,7 @@ namespace UnityEngine
         public bool legacy { get; set; } = true;
     }
 
+    [System.Serializable]   // so that Instantiate gives the copy its own states
     public class AnimationState
     {
         internal double startTime;

@@ -46,7 +46,6 @@ namespace UnityEngine
         // Prefabs (loaded, not instantiated) are assets, which Unity refuses to destroy without leave.
         static bool IsAsset(Object obj) => obj is GameObject g ? !g.inScene : obj is Component c && !c.gameObject.inScene;
         static void AssetError() => Debug.LogError("Destroying assets is not permitted to avoid data loss.\nIf you really want to remove an asset use DestroyImmediate (theObject, true);");
-        public static void DestroyObject(Object obj) => Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -113,10 +112,10 @@ namespace UnityEngine
             return go;
         }
 
-        // All instance fields declared below the stand-in's own base classes.
+        // A component's own instance fields: all those declared below MonoBehaviour, Behaviour and Component.
         internal static IEnumerable<FieldInfo> UserFields(Type t)
         {
-            for (; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            for (; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     yield return f;
         }
@@ -151,7 +150,7 @@ namespace UnityEngine
             }
             if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
             {
-                var n = Activator.CreateInstance(type, true);
+                var n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 map[v] = n;
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -28,22 +28,12 @@ namespace UnityEngine
     }
 
     public class Sprite : Object { }
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
+    public class Shader : Object { }
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
-        public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
-    public class AudioClip : Object
-    {
-        public float length { get; set; }
-    }
+    public class AudioClip : Object { }
     public class Font : Object { }
 
     public class AssetBundle : Object
@@ -56,7 +46,12 @@ namespace UnityEngine
             if (!loaded.TryGetValue((name, type), out var asset)) loaded[(name, type)] = asset = Resources.Placeholder(name, type);
             return asset;
         }
-        public void Unload(bool unloadAllLoadedObjects) { loaded.Clear(); destroyed = true; }
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects) foreach (var a in loaded.Values) Engine.DestroyNow(a);
+            loaded.Clear();
+            destroyed = true;
+        }
     }
 
     public static class Resources

@@ -95,7 +95,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) DestroyNow(r);
-            roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); fetches.Clear();
             time = unscaledTime = 0; frameCount = 0; timeScale = 1f;
             PlayerPrefs.Forget();
             Random.Restart();

@@ -93,39 +93,30 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+        // Children searches look at active objects only unless includeInactive is set, as in Unity.
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            var list = new List<Component>();
-            if (includeInactive || ActiveInTree) Collect(type, includeInactive, list);
-            return list.ToArray();
-        }
-        void Collect(Type type, bool includeInactive, List<Component> list)
-        {
-            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            foreach (var ch in tf.children)
-                if (includeInactive || ch.gameObject.activeSelfFlag) ch.gameObject.Collect(type, includeInactive, list);
-        }
+        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-
-        public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault();
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            var list = new List<Component>();
-            for (var t = tf; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.ActiveInTree) list.AddRange(t.gameObject.GetComponents(type));
+            var list = new List<T>();
+            if (includeInactive || ActiveInTree) Collect(includeInactive, list);
             return list.ToArray();
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
+        void Collect<T>(bool includeInactive, List<T> list)
+        {
+            list.AddRange(GetComponents<T>());
+            foreach (var ch in tf.children)
+                if (includeInactive || ch.gameObject.activeSelfFlag) ch.gameObject.Collect(includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = tf; t != null; t = t.parent)
+                if (t.gameObject.ActiveInTree && t.gameObject.GetComponents<T>().FirstOrDefault() is T c) return c;
+            return default;
+        }
 
         // By name, or by "a/b" path (a leading "/" asks for a root), among active scene objects.
         public static GameObject Find(string name)
@@ -153,25 +144,6 @@ namespace UnityEngine
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var g in Subtree().ToList()) if (g.activeInHierarchy) any |= g.Deliver(methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (var t = tf; t != null; t = t.parent) any |= t.gameObject.Deliver(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
-
         // Every MonoBehaviour on an active object gets the message, enabled or not, as in Unity.
         bool Deliver(string methodName, object value)
         {

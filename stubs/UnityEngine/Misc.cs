@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not the real engine): Input, Screen, AnimationCurve, UnityEvents.
-using System.Collections.Generic;
+// Stand-in for the Unity engine (not the real engine): Input, Screen, FontStyle, AnimationCurve, UnityAction.
 
 namespace UnityEngine
 {
@@ -21,7 +20,6 @@ namespace UnityEngine
     {
         public float time, value, inTangent, outTangent;
         public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
     // Hermite curve through its keys, as Unity evaluates one.
@@ -29,8 +27,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public int length => keys.Length;
-        public Keyframe this[int index] => keys[index];
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0f;

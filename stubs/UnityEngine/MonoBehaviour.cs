@@ -51,7 +51,5 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) => Engine.invokes.ForEach(i => { if (i.owner == this && i.method == methodName) i.cancelled = true; });
         public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == this && !i.cancelled);
         public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName && !i.cancelled);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

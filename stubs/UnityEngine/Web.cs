@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (not the real engine): WWW, fetching http(s) with HttpClient and files with File, off the frame.
+// Stand-in for the Unity engine (not the real engine): WWW, fetching http(s) with HttpClient and files with File,
+// off the frame; the frame loop waits for it before the next frame, so runs repeat frame for frame.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -15,30 +15,21 @@ namespace UnityEngine
         byte[] data = new byte[0];
         string err;
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url)
         {
             this.url = url;
-            Engine.fetches.Add(Task.Run(() => Fetch(postData, headers)));
+            Engine.fetches.Add(Task.Run(Fetch));
         }
 
-        async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+        async Task Fetch()
         {
             try
             {
                 if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
-                    var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-                    if (postData != null) req.Content = new ByteArrayContent(postData);
-                    if (headers != null)
-                        foreach (var h in headers)
-                            if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value)) req.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                    using (var resp = await client.SendAsync(req))
+                    using (var resp = await client.GetAsync(url))
                     {
                         data = await resp.Content.ReadAsByteArrayAsync();
-                        foreach (var h in resp.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                        foreach (var h in resp.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                         if ((int)resp.StatusCode >= 400) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                     }
                 }
@@ -56,8 +47,8 @@ namespace UnityEngine
         public string error => done ? err : null;
         public byte[] bytes => done ? data : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+        // A bundle the stand-in cannot read: its assets are placeholders.
         public AssetBundle assetBundle => done && err == null ? new AssetBundle { name = Path.GetFileNameWithoutExtension(url) } : null;
         public void Dispose() { }
     }

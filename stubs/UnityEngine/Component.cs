@@ -10,7 +10,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject?.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();

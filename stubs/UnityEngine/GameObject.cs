@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,14 +30,12 @@ namespace UnityEngine
             if (scene) { inScene = true; Engine.roots.Add(this); }
         }
 
-        public GameObject gameObject => this;
         public Transform transform => tf;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => inScene && !destroyed && ActiveInTree;
         internal bool ActiveInTree => activeSelfFlag && (tf.parent == null || tf.parent.gameObject.ActiveInTree);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -55,11 +52,11 @@ namespace UnityEngine
                 foreach (var g in c.gameObject.Subtree()) yield return g;
         }
 
-        // Asset trees (prefabs, copies being built) join the scene here.
-        internal void InScene(bool value)
+        // Asset trees (prefab copies, placeholder children) join the scene here.
+        internal void JoinScene()
         {
-            foreach (var g in Subtree()) g.inScene = value;
-            if (tf.parent == null && value && !Engine.roots.Contains(this)) Engine.roots.Add(this);
+            foreach (var g in Subtree()) g.inScene = true;
+            if (tf.parent == null && !Engine.roots.Contains(this)) Engine.roots.Add(this);
             if (activeInHierarchy) Engine.Activate(this);
         }
 

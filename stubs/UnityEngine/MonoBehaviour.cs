@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -12,17 +11,15 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMessage(GetType(), methodName, value != null);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+            var m = Engine.FindMessage(GetType(), methodName, false);
+            if (m == null || m.GetParameters().Length > 0 || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            return Begin(e, methodName);
+            return Begin((IEnumerator)m.Invoke(this, null), methodName);
         }
         Coroutine Begin(IEnumerator routine, string methodName)
         {

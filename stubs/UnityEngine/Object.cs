@@ -85,7 +85,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             if (parent != null) root.transform.SetParent(parent, worldStays);
             if (place != null) { root.transform.position = place.Value.Item1; root.transform.rotation = place.Value.Item2; }
-            if (parent == null || parent.gameObject.inScene) root.InScene(true);
+            if (parent == null || parent.gameObject.inScene) root.JoinScene();
             return (Object)map[original];
         }
 

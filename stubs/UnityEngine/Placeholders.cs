@@ -19,7 +19,7 @@ namespace UnityEngine
         {
             var go = new GameObject(name, false) { isPlaceholder = true, placeholderDepth = depth };
             go.transform.AttachTo(parent.transform, -1);
-            if (parent.inScene) go.InScene(true);
+            if (parent.inScene) go.JoinScene();
             return go;
         }
 

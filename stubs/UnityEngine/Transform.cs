@@ -51,14 +51,12 @@ namespace UnityEngine
                 p = t.localPosition + t.localRotation * Vector3.Scale(t.localScale, p);
             return p;
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentTf != null) p = parentTf.InverseTransformPoint(p);
             p = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 
         public Vector3 position
         {
@@ -73,7 +71,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTf == null ? localScale : Vector3.Scale(parentTf.lossyScale, localScale);
-
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

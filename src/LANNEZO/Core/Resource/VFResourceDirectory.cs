@@ -1,19 +1,16 @@
-using System;
-using UnityEngine;
+using SolteDor.Core;
 
 namespace LANNEZO.Core
 {
-	/// <summary>A folder under Application.persistentDataPath (and the same path under the server root).</summary>
+	/// <summary>
+	/// A folder of downloaded files: under the download save root in Application.persistentDataPath,
+	/// and at the same path under the server's download root (VCAppConfig), where the DLC updater
+	/// and VFDownloadDao put and fetch them.
+	/// </summary>
 	public class VFResourceDirectory : IVFLocalDirectory
 	{
 		public static readonly IVFLocalDirectory UnitPrefab = new VFResourceDirectory("Prefab/Unit/");
 		public static readonly IVFLocalDirectory Images = new VFResourceDirectory("Images/");
-
-		/// <summary>The server's base URL (GAME_SERVER_URL).</summary>
-		public static string ServerRoot
-		{
-			get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8765/"; }
-		}
 
 		public VFResourceDirectory(string name)
 		{
@@ -24,11 +21,11 @@ namespace LANNEZO.Core
 
 		public string GetPath(string name)
 		{
-			return System.IO.Path.Combine(Application.persistentDataPath, Name + name);
+			return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_SAVE_ROOT + Name + name;
 		}
 	}
 
-	/// <summary>An asset bundle file under persistentDataPath/AssetBundle/, loaded with WWW.</summary>
+	/// <summary>An asset bundle file in the download folder's AssetBundle/, loaded with WWW.</summary>
 	public class VFAssetBundle : IVFAssetBundle
 	{
 		readonly string FileName;
@@ -40,7 +37,7 @@ namespace LANNEZO.Core
 
 		/// <summary>Asset keys of this bundle start with this.</summary>
 		public string Name { get { return "AssetBundle/" + System.IO.Path.GetFileNameWithoutExtension(FileName) + "/"; } }
-		public string Path { get { return System.IO.Path.Combine(Application.persistentDataPath, "AssetBundle", FileName); } }
+		public string Path { get { return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_SAVE_ROOT + "AssetBundle/" + FileName; } }
 		public string WWWPath { get { return "file://" + Path; } }
 
 		/// <summary>An asset's local file is the bundle itself.</summary>

@@ -64,4 +64,11 @@ public class GameSettingDelegate : IVFDelegate
     {
         Debug.LogError(e.ToString());
     }
+
+    // A download has failed: log it and end the download, so its callback gets false.
+    public void HandleDownloadError(VFDownloadErrorDto error)
+    {
+        VFDebug.LogError("DownloadError : ", error.Result.ToString());
+        error.ForceFinish();
+    }
 }

@@ -8,6 +8,7 @@ namespace SolteDor
     using System.Text.RegularExpressions;
     using System.IO;
     using SolteDor.Core;
+    using UnityEngine;
 
     public static class VCDownloadUtility
     {

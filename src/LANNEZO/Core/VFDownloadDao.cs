@@ -85,7 +85,7 @@ namespace LANNEZO.Core
 
 			// Downloads the resource URL, with DownloadParamas appended, to the resource's local
 			// path. The callback fires many times as progress is made.
-			VFApiConnectManager.Instance.StartCoroutine(VCDownloadUtility.StartDownload(VFStringUtil.ConcatCgiParams(DownloadResource.Url, DownloadParamas), DownloadResource.PathWithExtention, (ProgressInfo info) =>
+			VFApiConnectManager.Instance.StartCoroutine(VCDownloadUtility.StartDownload(VFStringUtil.ConcatCgiParams(DownloadResource.Url, DownloadParamas), DownloadResource.PathWithExtention, (VCDownloadRequest.ProgressInfo info) =>
 			{
 				if (OnProgress != null) OnProgress(info.progress);
 

@@ -30,5 +30,6 @@ namespace LANNEZO.Core
 		bool CheckArrayDaoResultCorrect(VFJsonArray result);
 		void HandleHttpConnectError(ApiErrorInfo error, Action finish);
 		void HandleError(Exception e);
+		void HandleDownloadError(VFDownloadErrorDto error);
 	}
 }

@@ -317,6 +317,8 @@ namespace SolteDor
                     }
                     yield return connect_proc.Current;
                 }
+                // The callback can run in the last step, so the check is made once more here.
+                if (res != Result.None && res != Result.Downloading && res != Result.Success) { result(res); yield break; }
 
                 // 不要list処理
                 if (delete_list.Count > 0)
@@ -741,7 +743,7 @@ namespace SolteDor
 
                         if (list[i].Result == VCDownloadResult.Success)
                         {
-                            DownloadedCount = i + 1;
+                            DownloadedCount++;
                         }
                         else
                         {

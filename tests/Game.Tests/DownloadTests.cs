@@ -25,12 +25,6 @@ public class DownloadTests : GameTest
         Application.persistentDataPath = Persistent;
     }
 
-    class DlcFile : IVFResource
-    {
-        public string Url { get; set; }
-        public string PathWithExtention { get; set; }
-    }
-
     [Fact]
     public void UpdaterFetchesTheServersFilesAndSavesTheList()
     {
@@ -101,7 +95,7 @@ public class DownloadTests : GameTest
     public void DownloadDaoSavesTheResource()
     {
         Dlc("card.png", "PNG");
-        var resource = new DlcFile { Url = Server.Url + "dlc/files/card.png", PathWithExtention = Path.Combine(Persistent, "image/card.png") };
+        var resource = new VFTexture("card.png", new VFResourceDirectory("files/"));
         var results = new List<bool>();
         new VFDownloadDao(resource, (r, ok) => results.Add(ok)).Execute();
 
@@ -113,7 +107,7 @@ public class DownloadTests : GameTest
     [Fact]
     public void FailedDownloadReachesTheErrorHandler()
     {
-        var resource = new DlcFile { Url = Server.Url + "dlc/files/missing.png", PathWithExtention = Path.Combine(Persistent, "image/missing.png") };
+        var resource = new VFTexture("missing.png", new VFResourceDirectory("files/"));
         var results = new List<bool>();
         new VFDownloadDao(resource, (r, ok) => results.Add(ok)).Execute();
 

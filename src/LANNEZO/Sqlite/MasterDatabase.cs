@@ -4,7 +4,7 @@ namespace LANNEZO.Sqlite
 {
 	/// <summary>
 	/// The local master database file, persistentDataPath/Database/master.db (the same path under
-	/// the server root). Its tables are those of master_schema.sql.
+	/// the download root). Its tables are those of master_schema.sql.
 	/// </summary>
 	public class MasterDatabase : AbstractVFResource
 	{

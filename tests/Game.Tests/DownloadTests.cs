@@ -28,15 +28,8 @@ public class DownloadTests : GameTest
     [Fact]
     public void UpdaterFetchesTheServersFilesAndSavesTheList()
     {
+        // The shipped replies: the list and its files.
         var shipped = Path.Combine(AppContext.BaseDirectory, "data");
-        File.Copy(Path.Combine(shipped, "download_api.php"), Path.Combine(DataDir, "download_api.php"));
-        foreach (var file in Directory.GetFiles(Path.Combine(shipped, "dlc"), "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(DataDir, Path.GetRelativePath(shipped, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-
         Assert.Equal(Updater.Result.Success, Run(new Updater(null)));
         Assert.Equal(File.ReadAllText(Path.Combine(shipped, "dlc/master/event_info.csv")), File.ReadAllText(Path.Combine(SaveRoot, "event_info.csv")));
         Assert.True(File.Exists(Path.Combine(SaveRoot, "se_list.csv")));
@@ -87,6 +80,7 @@ public class DownloadTests : GameTest
     public void UpdaterReportsAFailedListRequest()
     {
         // No download_api.php reply: the server answers 404.
+        File.Delete(Path.Combine(DataDir, "download_api.php"));
         Assert.Equal(Updater.Result.ErrorApiUnknown, Run(new Updater(null)));
         Assert.Null(SavedList());
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -11,7 +12,7 @@ using Xunit;
 
 /// <summary>
 /// Each test gets a fresh engine and sessions, the server stand-in on a free port with its own
-/// data folder, and the program's settings.
+/// data folder (a copy of the shipped replies), and the program's settings.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -25,6 +26,13 @@ public abstract class GameTest : IDisposable
         var root = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         DataDir = Path.Combine(root, "data");
         Directory.CreateDirectory(DataDir);
+        var shipped = Path.Combine(AppContext.BaseDirectory, "data");
+        foreach (var file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+        {
+            var copy = Path.Combine(DataDir, Path.GetRelativePath(shipped, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
         Application.persistentDataPath = Path.Combine(root, "persistent");
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -55,6 +63,43 @@ public abstract class GameTest : IDisposable
             Thread.Sleep(2);
         }
         return cond();
+    }
+
+    // Starts the program as the player does, and waits for the first screen.
+    protected static void StartGame()
+    {
+        new GameObject("GameMain").AddComponent<GameMain>();
+        Settle();
+    }
+
+    // Runs frames until no request is queued or running, then a second more for effects to end.
+    protected static void Settle()
+    {
+        RunUntil(() => !VFApiConnectManager.HasTask(), 3000);
+        for (int i = 0; i < 30; i++) Engine.Frame();
+    }
+
+    // The active object at a path from its root, as the player's dump prints it.
+    protected static GameObject Find(string path)
+    {
+        var names = path.Split('/');
+        var node = Engine.Roots.FirstOrDefault(r => r.activeSelf && r.name == names[0]);
+        for (int i = 1; node != null && i < names.Length; i++)
+        {
+            node = node.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.name == names[i]);
+        }
+        return node;
+    }
+
+    // A tap as the player sends it, then the frames it sets off.
+    protected static void Tap(string path)
+    {
+        var target = Find(path);
+        Assert.True(target != null, "nothing to tap at " + path);
+        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Settle();
     }
 
     public virtual void Dispose()

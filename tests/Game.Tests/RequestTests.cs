@@ -53,6 +53,7 @@ public class RequestTests : GameTest
     public void ConnectionFailureReachesHandlerAndCallbackGetsNull()
     {
         // No reply file: the server answers 404.
+        System.IO.File.Delete(System.IO.Path.Combine(DataDir, "api/event/ranking.json"));
         var called = false;
         EventRankingDto result = new EventRankingDto();
         new EventRankingDao(dto => { called = true; result = dto; }).Execute();

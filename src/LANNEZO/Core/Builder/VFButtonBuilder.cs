@@ -17,7 +17,7 @@ namespace LANNEZO.Core
 		public IVFResourceSE SE { get; set; }
 		public Action OnClick { get; set; }
 
-		/// <summary>The button is enabled while every delegate returns true.</summary>
+		/// <summary>Polled each frame (a combined delegate gives its last one's result); unset: enabled.</summary>
 		public Func<bool> IsEnabled { get; set; }
 
 		/// <summary>Tints for the button states (UIButton's colours); unset keeps NGUI's.</summary>
@@ -47,7 +47,7 @@ namespace LANNEZO.Core
 				if (SE != null) SE.Play();
 				if (OnClick != null) OnClick();
 			});
-			button.isEnabled = AllTrue(IsEnabled);
+			button.isEnabled = IsEnabled == null || IsEnabled();
 		}
 
 		internal override bool OnUpdate(GameObject gameObject)
@@ -56,7 +56,7 @@ namespace LANNEZO.Core
 			if (IsEnabled != null)
 			{
 				var button = gameObject.GetComponent<UIButton>();
-				bool isEnabled = AllTrue(IsEnabled);
+				bool isEnabled = IsEnabled();
 				if (button.isEnabled != isEnabled) button.isEnabled = isEnabled;
 			}
 			return true;

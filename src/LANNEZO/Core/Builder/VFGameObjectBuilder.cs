@@ -71,7 +71,7 @@ namespace LANNEZO.Core
 		public Action<GameObject> AddSetting { get; set; }
 		public Action<VFFlickDirection> OnFlick { get; set; }
 
-		/// <summary>Polled each frame; the object is destroyed once any of the delegates returns true.</summary>
+		/// <summary>Polled each frame (a combined delegate gives its last one's result); true destroys the object.</summary>
 		public Func<bool> IsDestroy { get; set; }
 
 		/// <summary>Runs once, when the object is gone.</summary>
@@ -200,7 +200,7 @@ namespace LANNEZO.Core
 		/// </summary>
 		internal virtual bool OnUpdate(GameObject gameObject)
 		{
-			if (AnyTrue(IsDestroy))
+			if (IsDestroy != null && IsDestroy())
 			{
 				UnityEngine.Object.Destroy(gameObject);
 				return false;
@@ -239,26 +239,6 @@ namespace LANNEZO.Core
 				VFFlickDirection.Left,
 			};
 			OnFlick(directions[sector + 4]);
-		}
-
-		protected static bool AnyTrue(Func<bool> func)
-		{
-			if (func == null) return false;
-			foreach (Func<bool> each in func.GetInvocationList())
-			{
-				if (each()) return true;
-			}
-			return false;
-		}
-
-		protected static bool AllTrue(Func<bool> func)
-		{
-			if (func == null) return true;
-			foreach (Func<bool> each in func.GetInvocationList())
-			{
-				if (!each()) return false;
-			}
-			return true;
 		}
 
 		#endregion

@@ -57,11 +57,7 @@ namespace LANNEZO.Core
 			if (!base.OnUpdate(gameObject)) return false;
 			if (UpdateText == null) return true;
 
-			IVFMessage message = null;
-			foreach (Func<IVFMessage> each in UpdateText.GetInvocationList())
-			{
-				message = each() ?? message;
-			}
+			IVFMessage message = UpdateText();
 			if (message != null) gameObject.GetComponent<UILabel>().text = message.Message;
 			return true;
 		}

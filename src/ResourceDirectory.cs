@@ -1,10 +1,11 @@
 using LANNEZO.Core;
 
-/// <summary>The game's local folders (in the download folder under Application.persistentDataPath; same paths under the server's download root).</summary>
+/// <summary>The game's local folders (VFResourceDirectory: the download folder; ImageCacheDirectory: ImageLoader's cache).</summary>
 public static class ResourceDirectory
 {
-	public static readonly IVFLocalDirectory EventMypage = new VFResourceDirectory("Images/EventMypage/");
-	public static readonly IVFLocalDirectory Download = new VFResourceDirectory("Download/");
+	// Server images that ImageLoader downloads and caches.
+	public static readonly IVFLocalDirectory Image = new ImageCacheDirectory("");
+	public static readonly IVFLocalDirectory EventMypage = new ImageCacheDirectory(SrcServer.EventMypage);
 
 	// Prefabs (loaded with Resources.Load).
 	public static readonly IVFLocalDirectory Prefab = new VFResourceDirectory("Prefab/");
@@ -38,10 +39,31 @@ public static class ResourceAssetBundle
 	public static readonly IVFAssetBundle StoryMap = new VFAssetBundle("story_map.unity3d");
 }
 
-/// <summary>A texture downloaded from the server into the download folder.</summary>
+/// <summary>A folder of ImageLoader's: its image cache locally, its image root on the server.</summary>
+public class ImageCacheDirectory : IVFLocalDirectory
+{
+	public ImageCacheDirectory(string name)
+	{
+		Name = name;
+	}
+
+	public string Name { get; private set; }
+
+	public string GetPath(string name)
+	{
+		return ImageLoader.IMAGE_CACHE_ROOT + Name + name;
+	}
+
+	public string GetUrl(string name)
+	{
+		return ImageLoader.IMAGE_SERVER_ROOT + Name + name;
+	}
+}
+
+/// <summary>A server image that ImageLoader has downloaded; the name is its path under the image root.</summary>
 public class DlTexture : VFTexture
 {
-	public DlTexture(string name) : base(name, ResourceDirectory.Download)
+	public DlTexture(string name) : base(name, ResourceDirectory.Image)
 	{
 	}
 }

@@ -9,13 +9,13 @@ namespace LANNEZO.Core
 		protected abstract string Name { get; }
 		protected abstract IVFLocalDirectory LocalDir { get; }
 
-		/// <summary>The server directory to download from; null: LocalDir's path under the download root.</summary>
+		/// <summary>The server directory to download from; null: LocalDir's own server folder.</summary>
 		protected virtual IVFDirectory ServerDir { get { return null; } }
 
 		public string FileName { get { return System.IO.Path.GetFileNameWithoutExtension(Name); } }
 		public string Path { get { return LocalDir.Name + FileName; } }
 		public string PathWithExtention { get { return LocalDir.GetPath(Name); } }
-		public string Url { get { return ServerDir != null ? ServerDir.GetPath(Name) : SolteDor.Core.VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_URL_ROOT + LocalDir.Name + Name; } }
+		public string Url { get { return ServerDir != null ? ServerDir.GetPath(Name) : LocalDir.GetUrl(Name); } }
 		public bool IsAssetBundle { get { return LocalDir is IVFAssetBundle; } }
 		public IVFAssetBundle AssetBundle { get { return LocalDir as IVFAssetBundle; } }
 	}

@@ -2,11 +2,13 @@ using UnityEngine;
 
 namespace LANNEZO.Core
 {
-	/// <summary>A folder of local files: GetPath gives a file's full local path.</summary>
+	/// <summary>A folder of local files: GetPath gives a file's full local path, GetUrl where it is downloaded from.</summary>
 	public interface IVFLocalDirectory : IVFDirectory
 	{
-		/// <summary>The folder's path relative to the local root (and to the server's root).</summary>
+		/// <summary>The folder's path relative to its local root.</summary>
 		string Name { get; }
+
+		string GetUrl(string name);
 	}
 
 	/// <summary>An asset bundle file; its assets are addressed through it as a directory.</summary>

@@ -23,6 +23,11 @@ namespace LANNEZO.Core
 		{
 			return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_SAVE_ROOT + Name + name;
 		}
+
+		public string GetUrl(string name)
+		{
+			return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_URL_ROOT + Name + name;
+		}
 	}
 
 	/// <summary>An asset bundle file in the download folder's AssetBundle/, loaded with WWW.</summary>
@@ -44,6 +49,11 @@ namespace LANNEZO.Core
 		public string GetPath(string name)
 		{
 			return Path;
+		}
+
+		public string GetUrl(string name)
+		{
+			return VCAppConfig.SOLTEDOR_DOWNLOAD_API_DLC_URL_ROOT + "AssetBundle/" + FileName;
 		}
 	}
 }

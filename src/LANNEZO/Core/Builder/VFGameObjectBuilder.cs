@@ -228,10 +228,9 @@ namespace LANNEZO.Core
 		/// <summary>Reports a drag made between press and release as a flick.</summary>
 		internal void OnDragEnd(Vector2 drag)
 		{
-			if (FlickType == VFFlickType.None || OnFlick == null) return;
-			if (Math.Sqrt(drag.x * drag.x + drag.y * drag.y) < FlickDistance) return;
+			if (FlickType == VFFlickType.None || OnFlick == null || drag.magnitude < FlickDistance) return;
 			// Eight 45-degree sectors counted anticlockwise from Right.
-			int sector = (int)Math.Round(Math.Atan2(drag.y, drag.x) / (Math.PI / 4));
+			int sector = Mathf.RoundToInt(Mathf.Atan2(drag.y, drag.x) * Mathf.Rad2Deg / 45f);
 			VFFlickDirection[] directions =
 			{
 				VFFlickDirection.Left, VFFlickDirection.DownLeft, VFFlickDirection.Down, VFFlickDirection.DownRight,

@@ -37,3 +37,25 @@ public enum PopupDepth
 	OtherButton = 7,
 	ButtonLabel = 8,
 }
+
+/// <summary>Widget depths (and names) in the event bonus popups: the bonus list and the reward popups.</summary>
+public enum EventBonusDepth
+{
+	Mask = 0,
+	Background = 1,
+	Charm = 2,
+	CloseButton = 3,
+	Tab = 4,
+	PointTab = 5,
+	RankingTab = 6,
+	ScrollBase = 7,
+	ScrollDecorationBar = 8,
+	LineRed = 9,
+	Contents = 10,
+	BonusTitle = 11,
+	RewardItemName = 12,
+	RewardItemIcon = 13,
+	GetItemShadow = 14,
+	GetIcon = 15,
+	ScrollBar = 16,
+}

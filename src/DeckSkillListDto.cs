@@ -10,4 +10,6 @@ public class DeckSkillListDto
 
 public class DeckSkillDto
 {
+    public string skill_name { get; set; }
+    public string skill_comment { get; set; }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EventDeckEdit;
-using EventDeckEdit.View;
 using UnityEngine;
 using LANNEZO.Core;
 

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using LANNEZO.Core;
 
 /// <summary>
 /// イベントでのデッキユニットの表示管理
@@ -151,7 +152,7 @@ public class EventDeckViewController : MonoBehaviour
 				Destroy( childList[i].gameObject );
 			}
 		}
-		var cardController = cardObject.GetComponent<DeckCardViewController>();
+		var cardController = cardObject.GetComponent<EventDeckCardViewController>();
 		cardController.Initialize( null, 0, 1 );
 		// 4枚作る
 		for ( int i = 1; i < 4; i++ )
@@ -159,7 +160,7 @@ public class EventDeckViewController : MonoBehaviour
 			// Renaming the template before cloning gives each clone its slot number as its name.
 			cardObject.name = i.ToString();
 			var prefab = NGUITools.AddChild( grid.gameObject, cardObject );
-			var cardDetail = prefab.GetComponent<DeckCardViewController>();
+			var cardDetail = prefab.GetComponent<EventDeckCardViewController>();
 			cardDetail.Initialize( null, 0, i );
 		}
 		grid.enabled = true;

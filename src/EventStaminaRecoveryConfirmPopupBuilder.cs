@@ -166,7 +166,7 @@ public class EventStaminaRecoveryConfirmPopupBuilder
         builder.OnClick += () =>
                            {
                                IsDestroy = true;
-                               var dao = new EventStaminaRecoveryDao((dto) =>
+                               new EventStaminaRecoveryDao((dto) =>
                                                                      {
                                                                          // This callback shows nothing for a null response,
                                                                          // and this popup is already closed.

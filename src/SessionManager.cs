@@ -18,6 +18,7 @@ public static class SessionManager
     public static EventMemberChangeRequestParams EventMemberChangeRequestParam { get; private set; }
     public static EventBattleOfferSession EventBattleOffer { get; private set; }
     public static EventStaminaRecoverySession EventStaminaRecovery { get; private set; }
+    public static EventRoutinePlaySession EventRoutinePlay { get; private set; }
     public static EventOfferStaminaRecoverySession EventOfferStaminaRecovery { get; private set; }
     public static EventRankingSession EventRanking { get; private set; }
     public static GachaSession Gacha { get; private set; }

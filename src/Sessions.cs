@@ -23,6 +23,16 @@ public class CardDetailSession
 }
 
 /// <summary>
+/// The routine to play next (sent with the play request) and the last play's reply.
+/// </summary>
+public class EventRoutinePlaySession
+{
+    public int m_event_id { get; set; }
+    public int m_event_routine_id { get; set; }
+    public EventRoutinePlayDto eventRoutinePlayData { get; set; }
+}
+
+/// <summary>
 /// The ranking bracket shown; sent with the ranking request.
 /// </summary>
 public class EventRankingSession

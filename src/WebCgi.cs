@@ -45,6 +45,7 @@ public static class WebCgi
     public static readonly IVFCgi ChallengeRewardReceiveCgi = new Cgi("api/challenge_reward_receive");
     public static readonly IVFCgi IncentiveCampaign = new Cgi("api/incentive_campaign");
     public static readonly IVFCgi IncentiveConversionPoint = new Cgi("api/incentive_conversion_point");
+    public static readonly IVFCgi CardDetail = new Cgi("api/card_detail", () => new VFJsonDictionary { { "u_card_collect_id", SessionManager.CardDetail.u_card_collect_id } });
     public static readonly IVFCgi UseTicket = new Cgi("api/use_ticket");
     public static readonly IVFCgi MedalExchange = new Cgi("api/medal_exchange", () => new VFJsonDictionary { { "m_medal_exchange_id", SessionManager.Shop.MedalExchangeId } });
 
@@ -56,8 +57,26 @@ public static class WebCgi
     // Event
     public static readonly IVFCgi BorderCheckCgi = new Cgi("api/event/border_check");
     public static readonly IVFCgi EventRankingCgi = new Cgi("api/event/ranking", () => new VFJsonDictionary { { "border_id", SessionManager.EventRanking.BorderId } });
-    public static readonly IVFCgi EventAutoDeckEdit = new Cgi("api/event/auto_deck_edit", () => new VFJsonDictionary { { "deck_type", (int)SessionManager.EventDeckList.display_deck_type } });
-    public static readonly IVFCgi EventDeckEditCardList = new Cgi("api/event/deck_edit_card_list", () => new VFJsonDictionary { { "deck_type", (int)SessionManager.EventDeckList.display_deck_type } });
+    // Auto edit fills one team (deck_type) or, with deck_type 0, all of them.
+    public static readonly IVFCgi EventAutoDeckEdit = new Cgi("api/event/auto_deck_edit", () => new VFJsonDictionary
+    {
+        { "event_deck_id", SessionManager.EventMemberChangeRequestParam.event_deck_id },
+        { "deck_type", SessionManager.EventMemberChangeRequestParam.deck_type },
+    });
+    public static readonly IVFCgi EventDeckEditCardList = new Cgi("api/event/deck_edit_card_list", () => new VFJsonDictionary
+    {
+        { "event_deck_id", SessionManager.EventMemberChangeRequestParam.event_deck_id },
+        { "prev_card_collect_id", SessionManager.EventMemberChangeRequestParam.prev_card_collect_id },
+    });
+    public static readonly IVFCgi EventDeckList = new Cgi("api/event/deck_list");
+    public static readonly IVFCgi EventDeckEditTop = new Cgi("api/event/deck_edit_top", () => new VFJsonDictionary { { "deck_type", (int)SessionManager.EventDeckList.display_deck_type } });
+    public static readonly IVFCgi EventDeckReset = new Cgi("api/event/deck_reset", () => new VFJsonDictionary { { "event_deck_id", SessionManager.EventDeckList.reset_deck_id } });
+    public static readonly IVFCgi EventRoutinePlay = new Cgi("api/event/routine_play", () => new VFJsonDictionary
+    {
+        { "m_event_id", SessionManager.EventRoutinePlay.m_event_id },
+        { "m_event_routine_id", SessionManager.EventRoutinePlay.m_event_routine_id },
+        { "u_card_collect_ids", string.Join(",", SessionManager.EventDeckList.select_card_list) },
+    });
     public static readonly IVFCgi EventDeckSkillCheck = new Cgi("api/event/deck_skill_check", () => new VFJsonDictionary { { "event_deck_id", SessionManager.EventDeckList.skill_check_deck_id } });
     public static readonly IVFCgi EventMemberChange = new Cgi("api/event/member_change", () =>
     {

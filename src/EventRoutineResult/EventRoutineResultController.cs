@@ -279,7 +279,7 @@ namespace EventRoutineResult
                     if (SessionManager.EventCommon.event_open_flag)
                     {
                         VFLoadingIndicator.Show();
-                        HeaderBuildHelper.Hide();
+                        EventHeaderBuildHelper.Hide();
                         FooterBuildHelper.Hide();
                         // AnimationStaminaGauge does nothing unless this is set first.
                         IsPushStart = true;

@@ -1,9 +1,12 @@
+using System.Collections;
 using LANNEZO.Core;
+using SolteDor;
 using UnityEngine;
 
 /// <summary>
 /// The program's start: sets the framework's settings and handlers, creates the managers that live
-/// for the whole run, and moves to the event home.
+/// for the whole run, brings the downloaded files (asset bundles, master data) up to date with the
+/// server's list, and moves to the event home.
 /// </summary>
 public class GameMain : MonoBehaviour
 {
@@ -16,8 +19,11 @@ public class GameMain : MonoBehaviour
         var uiRoot = VFSceneManager.MainCamera;
     }
 
-    void Start()
+    IEnumerator Start()
     {
+        var result = VCDownloadUtility.VCDownloadApiHandler.Result.Downloading;
+        yield return StartCoroutine(new VCDownloadUtility.VCDownloadApiHandler(null).ConnectStartAsync(info => result = info.result));
+        if (result != VCDownloadUtility.VCDownloadApiHandler.Result.Success) Debug.LogError("Download failed : " + result);
         Scene.EventMypage.Move();
     }
 }

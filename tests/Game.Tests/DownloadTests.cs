@@ -33,7 +33,7 @@ public class DownloadTests : GameTest
         Assert.Equal(Updater.Result.Success, Run(new Updater(null)));
         Assert.Equal(File.ReadAllText(Path.Combine(shipped, "dlc/master/event_info.csv")), File.ReadAllText(Path.Combine(SaveRoot, "event_info.csv")));
         Assert.True(File.Exists(Path.Combine(SaveRoot, "se_list.csv")));
-        Assert.Equal(3, SavedList().Count);
+        Assert.Equal(8, SavedList().Count);
         Assert.Contains(Server.Requests, r => r.StartsWith("POST /download_api.php download_group_list=null"));
         Assert.Contains("GET /dlc/master/event_info.csv v=" + Md5("event_id,title\n1,Summer Festival\n"), Server.Requests);
     }

@@ -19,6 +19,36 @@
    "file_dir": "sound/",
    "hash": "a38fbaf264b2c50a2e596c5caf6a26fe",
    "download_group": 2
+  },
+  {
+   "file_path": "AssetBundle/event_bonus.unity3d",
+   "file_dir": "",
+   "hash": "eb4cd3ff76bb5726ac379c3076882e9c",
+   "download_group": 3
+  },
+  {
+   "file_path": "AssetBundle/event_deck.unity3d",
+   "file_dir": "",
+   "hash": "eb4cd3ff76bb5726ac379c3076882e9c",
+   "download_group": 3
+  },
+  {
+   "file_path": "AssetBundle/event_mypage.unity3d",
+   "file_dir": "",
+   "hash": "eb4cd3ff76bb5726ac379c3076882e9c",
+   "download_group": 3
+  },
+  {
+   "file_path": "AssetBundle/event_ranking.unity3d",
+   "file_dir": "",
+   "hash": "eb4cd3ff76bb5726ac379c3076882e9c",
+   "download_group": 3
+  },
+  {
+   "file_path": "AssetBundle/story_map.unity3d",
+   "file_dir": "",
+   "hash": "eb4cd3ff76bb5726ac379c3076882e9c",
+   "download_group": 3
   }
  ]
 }

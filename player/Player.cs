@@ -12,7 +12,9 @@ static class Player
 {
     static void Main()
     {
+        Engine.EchoLog = true; // the player log, on standard error
         new GameObject("GameMain").AddComponent<GameMain>();
+        for (int i = 0; i < 3000 && VFSceneManager.CurrentScene == null; i++) Frame();
         Settle();
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -69,6 +69,7 @@ public abstract class GameTest : IDisposable
     protected static void StartGame()
     {
         new GameObject("GameMain").AddComponent<GameMain>();
+        RunUntil(() => VFSceneManager.CurrentScene != null, 3000);
         Settle();
     }
 

@@ -8,6 +8,7 @@ public class CommonAtlas : AbstractVFResourceAtlas
 	// Must precede the sprites: static initializers run in textual order.
 	private static readonly IVFResourceAtlas ResourceAtlas = new CommonAtlas();
 
+	public static readonly IVFSprite Finger = new Sprite("object_common_finger");
 	public static readonly IVFSprite RectMiddleGold = new Sprite("button_common_rect_middle_gold");
 	public static readonly IVFSprite RectMiddleRed = new Sprite("button_common_rect_middle_red");
 	public static readonly IVFSprite RectSmallBlack = new Sprite("button_common_rect_small_black");

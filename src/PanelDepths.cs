@@ -11,6 +11,7 @@ public enum NewPanelDepth
 	Foreground = 3,
 
 	Header = 1000,
+	Footer = 1001,
 
 	SemiPopupBase = 3990,
 	SemiPopupControl = 3991,

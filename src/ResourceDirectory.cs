@@ -18,6 +18,7 @@ public static class ResourceDirectory
 	public static readonly IVFLocalDirectory StorySelectionAtlas = new VFResourceDirectory("Atlas/StorySelectionAtlas/");
 	public static readonly IVFLocalDirectory ChallengeAtlas = new VFResourceDirectory("Atlas/ChallengeAtlas/");
 	public static readonly IVFLocalDirectory CommonAtlas = new VFResourceDirectory("Atlas/CommonAtlas/");
+	public static readonly IVFLocalDirectory FooterAtlas = new VFResourceDirectory("Atlas/FooterAtlas/");
 	public static readonly IVFLocalDirectory HeaderAtlas = new VFResourceDirectory("Atlas/HeaderAtlas/");
 	public static readonly IVFLocalDirectory HelpAndSettingAtlas = new VFResourceDirectory("Atlas/HelpAndSettingAtlas/");
 	public static readonly IVFLocalDirectory PopUpAtlas = new VFResourceDirectory("Atlas/PopUpAtlas/");

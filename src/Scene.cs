@@ -11,6 +11,7 @@ public static class Scene
     public static readonly IVFScene EventBattleOffer = new EmptyScene();
     public static readonly IVFScene EventRoutine = new EmptyScene();
     public static readonly IVFScene MyPartner = new EmptyScene();
+    public static readonly IVFScene MyPage = new EmptyScene();
     public static readonly IVFScene StorySns = new EmptyScene();
 
     class EmptyScene : AbstractVFScene

@@ -1,7 +1,9 @@
 using System;
 using System.Reflection;
 using System.Text;
+using LANNEZO.Core;
 using LitJson;
+using UnityEngine;
 
 /// <summary>
 /// Holds the session objects shared between screens. Every server reply may carry top-level
@@ -26,6 +28,14 @@ public static class SessionManager
     public static StoryMapSession StoryMap { get; private set; }
     public static TransferSession Transfer { get; private set; }
 
+    // Event stamina recovers here between replies, as the reply's recovery times say: seconds to the
+    // next routine / offer stamina point (0 when full), and whether a point has been recovered since
+    // the last reply (the header's stamina labels then follow EventCommon).
+    public static float NextEventStaminaRecoveryTime { get; private set; }
+    public static float NextEventOfferStaminaRecoveryTime { get; private set; }
+    public static bool IsEventStaminaLabelUpdate { get; private set; }
+    public static bool IsEventOfferStaminaLabelUpdate { get; private set; }
+
     static SessionManager()
     {
         Clear();
@@ -38,6 +48,8 @@ public static class SessionManager
         {
             property.SetValue(null, Activator.CreateInstance(property.PropertyType));
         }
+        NextEventStaminaRecoveryTime = NextEventOfferStaminaRecoveryTime = 0f;
+        IsEventStaminaLabelUpdate = IsEventOfferStaminaLabelUpdate = false;
     }
 
     // Copies each top-level object of the reply that names a session onto that session object;
@@ -56,6 +68,58 @@ public static class SessionManager
             {
                 if (member.CanWrite && json.ContainsKey(member.Name)) member.SetValue(target, member.GetValue(source));
             }
+        }
+        if (reply.ContainsKey("event_common")) StartStaminaRecovery();
+    }
+
+    static void StartStaminaRecovery()
+    {
+        var common = EventCommon;
+        NextEventStaminaRecoveryTime = FirstRecoveryTime(common.max_event_routine_stamina_recovery_time, common.event_routine_stamina_recovery_time);
+        NextEventOfferStaminaRecoveryTime = FirstRecoveryTime(common.max_event_battle_stamina_recovery_time, common.event_battle_stamina_recovery_time);
+        IsEventStaminaLabelUpdate = false;
+        IsEventOfferStaminaLabelUpdate = false;
+        StaminaClock.Run();
+    }
+
+    // With 1500 s to full and a point every 600 s, the next point comes in 300 s.
+    static float FirstRecoveryTime(int timeToFull, int interval)
+    {
+        if (timeToFull <= 0 || interval <= 0) return 0f;
+        return timeToFull % interval == 0 ? interval : timeToFull % interval;
+    }
+
+    // Each recovery adds the points per recovery (up to the maximum) and shortens the time to full.
+    static void RecoverStamina(float deltaTime)
+    {
+        var common = EventCommon;
+        if (NextEventStaminaRecoveryTime > 0f && (NextEventStaminaRecoveryTime -= deltaTime) <= 0f)
+        {
+            common.event_routine_stamina = Math.Min(common.event_routine_stamina + common.event_routine_stamina_recover_count_at_once, common.recover_event_routine_stamina_max);
+            common.max_event_routine_stamina_recovery_time = Math.Max(0, common.max_event_routine_stamina_recovery_time - common.event_routine_stamina_recovery_time);
+            NextEventStaminaRecoveryTime = common.max_event_routine_stamina_recovery_time > 0 ? NextEventStaminaRecoveryTime + common.event_routine_stamina_recovery_time : 0f;
+            IsEventStaminaLabelUpdate = true;
+        }
+        if (NextEventOfferStaminaRecoveryTime > 0f && (NextEventOfferStaminaRecoveryTime -= deltaTime) <= 0f)
+        {
+            common.event_battle_stamina = Math.Min(common.event_battle_stamina + common.event_battle_stamina_recover_count_at_once, common.recover_event_battle_stamina_max);
+            common.max_event_battle_stamina_recovery_time = Math.Max(0, common.max_event_battle_stamina_recovery_time - common.event_battle_stamina_recovery_time);
+            NextEventOfferStaminaRecoveryTime = common.max_event_battle_stamina_recovery_time > 0 ? NextEventOfferStaminaRecoveryTime + common.event_battle_stamina_recovery_time : 0f;
+            IsEventOfferStaminaLabelUpdate = true;
+        }
+    }
+
+    // Counts the stamina recovery down each frame for the whole run.
+    class StaminaClock : AbstractVFPermanent
+    {
+        public static void Run()
+        {
+            GetInstance<StaminaClock>();
+        }
+
+        void Update()
+        {
+            RecoverStamina(Time.deltaTime);
         }
     }
 

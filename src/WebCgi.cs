@@ -54,6 +54,7 @@ public static class WebCgi
     public static readonly IVFCgi TransferSetting = new Cgi("api/transfer_setting", TransferParams);
 
     // Event
+    public static readonly IVFCgi EventMypage = new Cgi("api/event/mypage");
     public static readonly IVFCgi BorderCheckCgi = new Cgi("api/event/border_check");
     public static readonly IVFCgi EventRankingCgi = new Cgi("api/event/ranking", () => new VFJsonDictionary { { "border_id", SessionManager.EventRanking.BorderId } });
     public static readonly IVFCgi EventAutoDeckEdit = new Cgi("api/event/auto_deck_edit", () => new VFJsonDictionary { { "deck_type", (int)SessionManager.EventDeckList.display_deck_type } });

@@ -55,6 +55,7 @@ public static class WebCgi
     public static readonly IVFCgi TransferSetting = new Cgi("api/transfer_setting", TransferParams);
 
     // Event
+    public static readonly IVFCgi EventMypage = new Cgi("api/event/mypage");
     public static readonly IVFCgi BorderCheckCgi = new Cgi("api/event/border_check");
     public static readonly IVFCgi EventRankingCgi = new Cgi("api/event/ranking", () => new VFJsonDictionary { { "border_id", SessionManager.EventRanking.BorderId } });
     // Auto edit fills one team (deck_type) or, with deck_type 0, all of them.

@@ -9,4 +9,6 @@ public class EventRankingUserDto
     public int m_card_id { get; set; }
     public bool evolve_illust_flag { get; set; }
     public bool myrank_flag { get; set; }
+    // A border line is drawn above this row.
+    public bool prev_border_flag { get; set; }
 }

@@ -12,6 +12,7 @@ public static class Scene
     public static readonly IVFScene EventRoutine = new EmptyScene();
     public static readonly IVFScene MyPartner = new EmptyScene();
     public static readonly IVFScene StorySns = new EmptyScene();
+    public static readonly IVFScene Story = new EmptyScene();
 
     class EmptyScene : AbstractVFScene
     {

@@ -93,6 +93,10 @@ public static class WebCgi
         { "u_card_deck_id", SessionManager.EventBattleOffer.u_card_deck_id },
     });
     public static readonly IVFCgi EventBattleOfferGiveUpCgi = new Cgi("api/event/battle_offer_give_up");
+    public static readonly IVFCgi EventPointBonusListCgi = new Cgi("api/event/point_bonus_list");
+    public static readonly IVFCgi EventRankingBonusListCgi = new Cgi("api/event/ranking_bonus_list");
+    public static readonly IVFCgi EventStoryInfo = new Cgi("api/event/story_info");
+    public static readonly IVFCgi EventStoryReadNotification = new Cgi("api/event/story_read_notification", () => new VFJsonDictionary { { "story_id", SessionManager.Story.SelectStoryId } });
 
     // Web pages
     public static readonly IVFCgi FlickBannerToWeb = new Cgi("web/banner?from=game");

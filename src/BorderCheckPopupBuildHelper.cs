@@ -263,11 +263,11 @@ public static class BorderCheckPopupBuildHelper
 		builder.LocalPosition = new VFPosition (-1f, positionY, 0f);
         builder.Children.Add(CreateEventPointLabelBuilder(dto.event_point));
         builder.Children.Add(CreateRankLabelBuilder(dto.border_rank));
+		builder.HasBoxCollider = true;
 		// BaseObjectにコライダーを追加、ドラッグ時にスクロールビューにコライダーが邪魔をしないようにするため
 		builder.AddSetting += delegate(GameObject gameObject) {
-			// The frame object needs a BoxCollider, since GetComponent returns null otherwise. Its
-			// 374 by 80 size spans the scroll view width and the row spacing, so rows leave no
-			// gaps.
+			// The collider's 374 by 80 size spans the scroll view width and the row spacing, so
+			// rows leave no gaps.
 			gameObject.AddComponent<UIDragScrollView> ();
 			BoxCollider boxCollider = gameObject.GetComponent<BoxCollider> ();
 			boxCollider.size = new Vector3 (ScrollViewWidth, 80f);

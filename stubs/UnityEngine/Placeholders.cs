@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // A placeholder answers GetComponent<T>() by adding T (with its serialized object fields filled by
+    // A placeholder answers GetComponent<T>() (and GetComponentInChildren<T>() when nothing below has T) by adding T (with its serialized object fields filled by
     // blank placeholder children, as the editor's wiring would have; arrays and lists get a few) and transform.Find by making the child.
     internal static class Placeholders
     {

@@ -7,7 +7,7 @@ using LANNEZO.Core;
 public static class Scene
 {
     public static readonly IVFScene EventMypage = new EmptyScene();
-    public static readonly IVFScene EventRanking = new EmptyScene();
+    public static readonly IVFScene EventRanking = new EventRankingScene();
     public static readonly IVFScene EventBattleOffer = new EmptyScene();
     public static readonly IVFScene EventRoutine = new EmptyScene();
     public static readonly IVFScene MyPartner = new EmptyScene();

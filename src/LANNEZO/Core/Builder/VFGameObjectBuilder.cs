@@ -202,7 +202,9 @@ namespace LANNEZO.Core
 		{
 			if (IsDestroy != null && IsDestroy())
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				// At once, so AfterDestroy has run before the objects checked after this one: a new
+				// object that shares the destroy flag (the header's parts) sees it lowered.
+				UnityEngine.Object.DestroyImmediate(gameObject);
 				return false;
 			}
 			if (UpdatePosition != null) gameObject.transform.localPosition = ToLocalPosition(gameObject, UpdatePosition());

@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataDir;
     protected readonly GameServer.Server Server;
+    protected static readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-tests", "persistent-" + Environment.ProcessId);
 
     protected GameTest()
     {
@@ -33,7 +34,10 @@ public abstract class GameTest : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.Copy(file, copy);
         }
-        Application.persistentDataPath = Path.Combine(root, "persistent");
+        // The game keeps one persistent folder for its whole run (VCDownloadUtility fixes its list
+        // path once per process), so the tests share one, emptied before each.
+        if (Directory.Exists(Persistent)) Directory.Delete(Persistent, true);
+        Application.persistentDataPath = Persistent;
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;

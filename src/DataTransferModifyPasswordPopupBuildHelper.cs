@@ -71,6 +71,7 @@ public static class DataTransferModifyPasswordPopupBuildHelper
         IsDestroy = false;
         inputCurrentPassword = string.Empty;
         inputNewPassword = string.Empty;
+        inputConfirmPassword = string.Empty;
         // The three background sprites are assigned again by each input box's AddSetting. The
         // response callback colours them through these fields.
         inputCurrentPasswordBgSprite = null;

@@ -52,6 +52,9 @@ public static class WebCgi
     public static readonly IVFCgi CheckUserPassword = new Cgi("api/check_user_password");
     public static readonly IVFCgi GetUserTransferInfo = new Cgi("api/get_user_transfer_info", TransferParams);
     public static readonly IVFCgi TransferSetting = new Cgi("api/transfer_setting", TransferParams);
+    public static readonly IVFCgi CheckUserTransferInfo = new Cgi("api/check_user_transfer_info", TransferParams);
+    public static readonly IVFCgi UserTransferInfoRegister = new Cgi("api/user_transfer_info_register", TransferParams);
+    public static readonly IVFCgi UserTransferPasswordRegister = new Cgi("api/user_transfer_password_register", TransferParams);
 
     // Event
     public static readonly IVFCgi BorderCheckCgi = new Cgi("api/event/border_check");

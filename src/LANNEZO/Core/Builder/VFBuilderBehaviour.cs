@@ -4,7 +4,8 @@ namespace LANNEZO.Core
 {
 	/// <summary>
 	/// Added by Create to every built object: runs the builder's per-frame members, runs
-	/// AfterDestroy once the object is gone, and turns a press-drag-release into OnFlick.
+	/// AfterDestroy once its IsDestroy has removed the object (not when a parent or a scene change
+	/// takes it), and turns a press-drag-release into OnFlick.
 	/// </summary>
 	public class VFBuilderBehaviour : MonoBehaviour
 	{
@@ -23,7 +24,7 @@ namespace LANNEZO.Core
 		{
 			var builder = Builder;
 			Builder = null;
-			if (builder != null) builder.OnDestroyed();
+			if (builder != null && IsDestroying) builder.OnDestroyed();
 		}
 
 		void OnPress(bool isPressed)

@@ -74,7 +74,7 @@ namespace LANNEZO.Core
 		/// <summary>Polled each frame (a combined delegate gives its last one's result); true destroys the object.</summary>
 		public Func<bool> IsDestroy { get; set; }
 
-		/// <summary>Runs once, when the object is gone.</summary>
+		/// <summary>Runs once, when IsDestroy has removed the object.</summary>
 		public Action AfterDestroy { get; set; }
 
 		public Func<VFPosition> UpdatePosition { get; set; }

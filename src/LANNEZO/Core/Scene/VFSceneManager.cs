@@ -32,13 +32,15 @@ namespace LANNEZO.Core
 			}
 		}
 
-		public static AbstractVFScene CurrentScene { get; private set; }
+		// Kept on the manager object, so a fresh start has no scene yet.
+		AbstractVFScene currentScene;
+		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
 		public static IVFResourceBGM BGM { get; private set; }
 
 		public static void Move(AbstractVFScene scene)
 		{
-			CurrentScene = scene;
+			SceneController.currentScene = scene;
 			foreach (Transform child in MainCamera.transform) Destroy(child.gameObject);
 			Engine.ClearScene();
 			SceneController.StartCoroutine(SceneController.Load(scene));

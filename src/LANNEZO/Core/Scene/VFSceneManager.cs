@@ -11,7 +11,6 @@ namespace LANNEZO.Core
 	public class VFSceneManager : AbstractVFPermanent
 	{
 		GameObject mainCamera;
-		AbstractVFScene currentScene;
 
 		// Runs the scenes' coroutines.
 		public static VFSceneManager SceneController { get { return GetInstance<VFSceneManager>(); } }
@@ -33,7 +32,8 @@ namespace LANNEZO.Core
 			}
 		}
 
-		// The scene moved to last in this run (the manager's), null before the first move.
+		// Kept on the manager object, so a fresh start has no scene yet.
+		AbstractVFScene currentScene;
 		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
 		public static IVFResourceBGM BGM { get; private set; }

@@ -83,7 +83,8 @@ public class EventRankingScene : AbstractVFScene
         MyPartnerFile,
         UserNameLabel,
         UserPointLabel,
-        MyRank
+        MyRank,
+        BackButton
     }
 
 
@@ -550,7 +551,7 @@ public class EventRankingScene : AbstractVFScene
     private IVFGameObjectBuilder CreateBackButtonBuilder()
     {
         ButtonBuilder builder = new ButtonBuilder();
-        builder.NameAndDepth = Depth.BonusButton;
+        builder.NameAndDepth = Depth.BackButton;
         builder.Sprite = EventRankingAtlas.BackButton;
         builder.SpriteType = UIBasicSprite.Type.Sliced;
         builder.LocalPosition = new VFPosition(-189, 321);
@@ -1068,6 +1069,7 @@ public class EventRankingScene : AbstractVFScene
         builder.SpriteType = UIBasicSprite.Type.Sliced;
         builder.Width = 429;
         builder.Height = (int)UserFrameHeight;
+        builder.HasBoxCollider = true;
         builder.AddSetting += gameobject =>
         {
             BoxCollider collider = gameobject.GetComponent<BoxCollider>();

@@ -64,7 +64,8 @@ namespace SolteDor.Core
 		public IEnumerator ConnectStartAsync(Action<ApiResponseInfo> callback)
 		{
 			var task = Send();
-			while (!task.IsCompleted) yield return null;
+			// Answered no sooner than the next frame, as in Unity, even when the server is quicker.
+			do yield return null; while (!task.IsCompleted);
 			callback(task.Result);
 		}
 

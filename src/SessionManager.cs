@@ -63,14 +63,24 @@ public static class SessionManager
             var key = ToSnakeCase(property.Name);
             if (!reply.ContainsKey(key) || reply[key] == null || !reply[key].IsObject) continue;
             var json = reply[key];
-            var source = JsonMapper.ToObject(json.ToJson(), property.PropertyType);
             var target = property.GetValue(null);
             foreach (var member in property.PropertyType.GetProperties())
             {
-                if (member.CanWrite && json.ContainsKey(member.Name)) member.SetValue(target, member.GetValue(source));
+                if (!member.CanWrite || !json.ContainsKey(member.Name)) continue;
+                // LitJson reads lists into List<T>, not into an IList<T> member.
+                var type = member.PropertyType;
+                if (type.IsInterface && type.IsGenericType) type = typeof(System.Collections.Generic.List<>).MakeGenericType(type.GetGenericArguments());
+                var value = json[member.Name];
+                var box = JsonMapper.ToObject("{\"v\":" + (value == null ? "null" : value.ToJson()) + "}", typeof(Box<>).MakeGenericType(type));
+                member.SetValue(target, box.GetType().GetProperty("v").GetValue(box));
             }
         }
         if (reply.ContainsKey("event_common")) StartStaminaRecovery();
+    }
+
+    class Box<T>
+    {
+        public T v { get; set; }
     }
 
     static void StartStaminaRecovery()

@@ -8,8 +8,9 @@ public class UIRect : MonoBehaviour
 {
     public virtual float alpha { get; set; } = 1f;
 
-    /// <summary>The nearest UIRect above this object, or null.</summary>
-    public UIRect parent => NGUITools.FindInParents<UIRect>(transform.parent);
+    /// <summary>The nearest UIRect above this object, or null. Under a placeholder prefab object that has
+    /// none, the placeholder answers with a widget of its own, as it does for GetComponent.</summary>
+    public UIRect parent => NGUITools.FindInParents<UIRect>(transform.parent) ?? (transform.parent != null ? transform.parent.GetComponent<UIWidget>() : null);
 }
 
 public class UIWidget : UIRect

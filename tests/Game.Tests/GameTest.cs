@@ -23,8 +23,6 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         SessionManager.Clear();
-        // A scene moved to in an earlier test is not this test's first scene.
-        typeof(VFSceneManager).GetProperty("CurrentScene").SetValue(null, null);
         var root = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         DataDir = Path.Combine(root, "data");
         Directory.CreateDirectory(DataDir);

@@ -94,7 +94,11 @@ namespace UnityEngine
 
         // Children searches look at active objects only unless includeInactive is set, as in Unity.
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null || !isPlaceholder ? found : GetComponent<T>();
+        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {

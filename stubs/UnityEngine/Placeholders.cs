@@ -8,10 +8,11 @@ namespace UnityEngine
 {
     // A placeholder answers GetComponent<T>() by adding T (with its serialized object fields filled by
     // blank placeholder children, as the editor's wiring would have; arrays and lists get a few) and transform.Find by making the child.
+    // GetComponentInChildren finding nothing adds T on the placeholder itself.
     internal static class Placeholders
     {
         const int FillDepth = 3;   // automatic fills nest at most this deep
-        const int ArrayLength = 4;  // elements in a filled array or list field
+        const int ArrayLength = 5;  // elements in a filled array or list field
 
         internal static GameObject Prefab(string name) => new GameObject(name, false) { isPlaceholder = true };
 
@@ -56,6 +57,10 @@ namespace UnityEngine
         static bool Wanted(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract;
         static object Make(GameObject parent, string name, Type t)
         {
+            // A field of the type of a component that the object or a placeholder above it carries (a part
+            // pointing back at its unit) is wired to that component, as in the prefab.
+            for (var p = parent; t != typeof(GameObject) && p != null && p.isPlaceholder; p = p.transform.parent?.gameObject)
+                if (p.GetComponentNoAdd(t) is Component own && own.GetType() == t) return own;
             GameObject child = null;
             foreach (var ch in parent.transform.children) if (ch.name == name && !ch.destroyed) { child = ch.gameObject; break; }
             if (child == null) child = Child(parent, name, parent.placeholderDepth + 1);

@@ -6,7 +6,7 @@ namespace LANNEZO.Core
 	/// <summary>
 	/// Leaves the current scene and loads the next: the scene's objects under MainCamera are removed
 	/// with every other object that does not survive a scene change, then the new scene's request
-	/// runs, its panels are built under MainCamera and its Init is called.
+	/// runs, its Init is called and its panels are built under MainCamera.
 	/// </summary>
 	public class VFSceneManager : AbstractVFPermanent
 	{
@@ -56,8 +56,9 @@ namespace LANNEZO.Core
 				if (result == false || CurrentScene != scene) yield break;
 			}
 			BGM = scene.BGM;
-			foreach (var panel in scene.PanelList) panel.Create(MainCamera);
+			// Init before the panels: the offer scene's Init picks the boost its panels show.
 			scene.Init();
+			foreach (var panel in scene.PanelList) panel.Create(MainCamera);
 		}
 	}
 }

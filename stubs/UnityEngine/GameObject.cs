@@ -94,10 +94,11 @@ namespace UnityEngine
 
         // Children searches look at active objects only unless includeInactive is set, as in Unity.
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        // A placeholder with no such component anywhere below answers as GetComponent<T>() does.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            return found != null || !isPlaceholder ? found : GetComponent<T>();
+            return found == null && isPlaceholder ? GetComponent<T>() : found;
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)

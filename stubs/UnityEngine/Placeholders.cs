@@ -6,9 +6,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // A placeholder answers GetComponent<T>() by adding T (with its serialized object fields filled by
+    // A placeholder answers GetComponent<T>() (and GetComponentInChildren<T>() when nothing below has T) by adding T (with its serialized object fields filled by
     // blank placeholder children, as the editor's wiring would have; arrays and lists get a few) and transform.Find by making the child.
-    // GetComponentInChildren finding nothing adds T on the placeholder itself.
     internal static class Placeholders
     {
         const int FillDepth = 3;   // automatic fills nest at most this deep

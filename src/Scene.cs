@@ -8,7 +8,7 @@ public static class Scene
 {
     public static readonly IVFScene EventMypage = new EmptyScene();
     public static readonly IVFScene EventRanking = new EventRankingScene();
-    public static readonly IVFScene EventBattleOffer = new EmptyScene();
+    public static readonly AbstractVFScene EventBattleOffer = new EventBattleOfferScene();
     public static readonly IVFScene EventRoutine = new EmptyScene();
     public static readonly IVFScene MyPartner = new EmptyScene();
     public static readonly IVFScene MyPage = new EmptyScene();

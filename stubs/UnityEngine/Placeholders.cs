@@ -10,7 +10,7 @@ namespace UnityEngine
     // blank placeholder children, as the editor's wiring would have; arrays and lists get a few) and transform.Find by making the child.
     internal static class Placeholders
     {
-        const int FillDepth = 3;   // automatic fills nest at most this deep
+        const int FillDepth = 4;   // automatic fills nest at most this deep
         const int ArrayLength = 5;  // elements in a filled array or list field
 
         internal static GameObject Prefab(string name) => new GameObject(name, false) { isPlaceholder = true };

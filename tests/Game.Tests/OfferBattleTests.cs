@@ -78,6 +78,16 @@ public class OfferBattleTests : GameTest
         Assert.Equal("object_offer_bad", Sprite(Boost + "JudgeStatusImage"));
         Assert.Equal("button_event_offer_stamina_enable_on", Find(Boost + "BattleBoostButtonList0").GetComponent<UIButton>().normalSprite);
 
+        // A team's reset asks, sends and reloads the offer; its edit opens the team edit unit.
+        Tap(Ready + "passionDeckController/TeamResetButton");
+        Tap(Popup + "OKButton");
+        Assert.EndsWith("event_deck_id=1", Request("deck_reset"));
+        Tap(Popup + "OKButton");
+        Assert.Equal(2, Sent("battle_offer_ready"));
+        Tap(Ready + "coolDeckController/TeamEditButton");
+        Assert.EndsWith("deck_type=2", Request("deck_edit_top"));
+        Assert.NotNull(Find("UIRoot/Camera/EventDeckEditUnit"));
+
         Tap(Ready + "BattleGiveUpButton");
         Assert.Equal("Give Up", Text(Popup + "Message"));
         Tap(Popup + "ExecuteButton");

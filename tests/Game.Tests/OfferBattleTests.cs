@@ -49,7 +49,7 @@ public class OfferBattleTests : GameTest
     static void SkipPlayEffect()
     {
         Tap(Effect + "/skipAllButton");
-        ClipEvent(Effect, "Anim_LastHeroine_Init", "Anim_LastHeroine_CreatePost", "Anim_LastHeroine_EndAnimation", "Anim_Result_EndAnimation");
+        ClipEvent(Effect, "Anim_LastHeroine_Init", "Anim_LastHeroine_CreatePost", "Anim_LastHeroine_ScrollSnsView", "Anim_LastHeroine_EndAnimation", "Anim_Result_EndAnimation");
         Tap(Effect + "/finishEffectButton");
         ClipEvent(Effect, "Anim_Finish_EndAnimation");
     }

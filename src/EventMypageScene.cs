@@ -96,6 +96,9 @@ public class EventMypageScene : AbstractVFScene
     public override void Init()
     {
         BonusPopupIndex = 0;
+        IsStoryRelease = false;
+        IsOfferButtonDestroy = false;
+        IsUnreadBadgeDestroy = false;
         // Only one entry popup chain starts per visit, in this priority: rules, then point
         // bonuses, then ranking notice, then tutorial. A later one waits for a later visit where
         // the earlier condition no longer holds.

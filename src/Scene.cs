@@ -6,7 +6,7 @@ using LANNEZO.Core;
 /// </summary>
 public static class Scene
 {
-    public static readonly IVFScene EventMypage = new EmptyScene();
+    public static readonly IVFScene EventMypage = new EventMypageScene();
     public static readonly IVFScene EventRanking = new EventRankingScene();
     public static readonly AbstractVFScene EventBattleOffer = new EventBattleOfferScene();
     public static readonly IVFScene EventRoutine = new EmptyScene();

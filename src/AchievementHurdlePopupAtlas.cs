@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using LANNEZO.Core.Impl;
 
 /// <summary>
 /// 達成度ポップ(SR,SSR,R)アトラス

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Impl;
 using System;
 
 /// <summary>

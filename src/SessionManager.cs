@@ -24,6 +24,7 @@ public static class SessionManager
     public static ShopSession Shop { get; private set; }
     public static StorySession Story { get; private set; }
     public static StoryMapSession StoryMap { get; private set; }
+    public static StorySnsSession StorySns { get; private set; }
     public static TransferSession Transfer { get; private set; }
 
     static SessionManager()

@@ -47,6 +47,47 @@ public class StoryMapSession
 }
 
 /// <summary>
+/// The story SNS pages visited, home first; the last one is shown. An empty history opens on the
+/// home page. BackScene is the scene the SNS goes back to when it is left.
+/// </summary>
+public class StorySnsSession
+{
+    readonly System.Collections.Generic.List<StorySnsSceneDto> SceneHistory = new System.Collections.Generic.List<StorySnsSceneDto>();
+
+    public LANNEZO.Core.IVFScene BackScene { get; set; }
+
+    public StorySnsSceneDto CurrentSceneDto
+    {
+        get
+        {
+            if (SceneHistory.Count == 0) SceneHistory.Add(new StorySnsSceneDto());
+            return SceneHistory[SceneHistory.Count - 1];
+        }
+    }
+
+    public void AddSceneHistory(StorySnsSceneDto dto)
+    {
+        SceneHistory.Add(dto);
+    }
+
+    public void RemoveSceneHistory()
+    {
+        if (SceneHistory.Count > 0) SceneHistory.RemoveAt(SceneHistory.Count - 1);
+    }
+
+    // Back to the home page alone.
+    public void InitSceneHistory()
+    {
+        if (SceneHistory.Count > 1) SceneHistory.RemoveRange(1, SceneHistory.Count - 1);
+    }
+
+    public void ClearSceneHistory()
+    {
+        SceneHistory.Clear();
+    }
+}
+
+/// <summary>
 /// The transfer ID and password typed on the data transfer forms; sent with the transfer requests.
 /// </summary>
 public class TransferSession

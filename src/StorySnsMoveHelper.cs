@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Util;
 
 /// <summary>
 /// StorySnsのシーン移動のヘルパー

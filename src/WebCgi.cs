@@ -41,11 +41,14 @@ public static class WebCgi
     public static readonly IVFCgi NameSetting = new Cgi("api/name_setting");
     public static readonly IVFCgi Achievement = new Cgi("api/achievement");
     public static readonly IVFCgi StoryMapEvent = new Cgi("api/story_map_event");
+    public static readonly IVFCgi AchievementHurdleCheck = new Cgi("api/achievement_hurdle_check", EpisodeParams);
+    public static readonly IVFCgi AchievementInfo = new Cgi("api/achievement_info", EpisodeParams);
     public static readonly IVFCgi ChallengeListCgi = new Cgi("api/challenge_list");
     public static readonly IVFCgi ChallengeRewardReceiveCgi = new Cgi("api/challenge_reward_receive");
     public static readonly IVFCgi IncentiveCampaign = new Cgi("api/incentive_campaign");
     public static readonly IVFCgi IncentiveConversionPoint = new Cgi("api/incentive_conversion_point");
     public static readonly IVFCgi UseTicket = new Cgi("api/use_ticket");
+    public static readonly IVFCgi ExchangeMedalShop = new Cgi("api/exchange_medal_shop", () => new VFJsonDictionary { { "tab_number", SessionManager.Shop.TabNumber } });
     public static readonly IVFCgi MedalExchange = new Cgi("api/medal_exchange", () => new VFJsonDictionary { { "m_medal_exchange_id", SessionManager.Shop.MedalExchangeId } });
 
     // Data transfer: the ID and password typed on the form are in SessionManager.Transfer.
@@ -98,6 +101,11 @@ public static class WebCgi
     public static readonly IVFCgi FlickBannerToWeb = new Cgi("web/banner?from=game");
     public static readonly IVFCgi EventHowToPlay = new Cgi("web/event_how_to_play");
     public static readonly IVFCgi WhatsEventTeam = new Cgi("web/whats_event_team");
+
+    static VFJsonDictionary EpisodeParams()
+    {
+        return new VFJsonDictionary { { "episode_id", SessionManager.StoryMap.EpisodeId } };
+    }
 
     static VFJsonDictionary TransferParams()
     {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using Gacha;
-using LANNEZO.Web;
 using LANNEZO.Core;
 
 namespace Gacha

@@ -94,7 +94,12 @@ namespace UnityEngine
 
         // Children searches look at active objects only unless includeInactive is set, as in Unity.
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            // A placeholder with no T in it answers as GetComponent does.
+            return found == null && isPlaceholder ? GetComponent<T>() : found;
+        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {

@@ -28,6 +28,7 @@ public class SqliteTests : GameTest
     [Fact]
     public void StorySelectionDaosReadInsertedRows()
     {
+        StartGame();
         CreateDatabase(@"
             INSERT INTO m_story_selection VALUES (1, 'Who lied?', 'bg_room.png', 'question.swf', 0);
             INSERT INTO m_story_selection_choice VALUES (10, 1, 'Him', 'him.swf', 'se_01', 1, 0);");

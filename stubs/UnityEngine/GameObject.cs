@@ -94,10 +94,10 @@ namespace UnityEngine
 
         // Children searches look at active objects only unless includeInactive is set, as in Unity.
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        // A placeholder with no such component anywhere below answers as GetComponent<T>() does.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            // A placeholder with no T in it answers as GetComponent does.
             return found == null && isPlaceholder ? GetComponent<T>() : found;
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);

@@ -15,6 +15,64 @@ public class ShopGachaStoryTests : GameTest
         return Find(path).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
     }
 
+    static GameObject[] Children(string path, string name)
+    {
+        return Find(path).transform.Cast<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray();
+    }
+
+    static void TapObject(GameObject target)
+    {
+        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Settle();
+    }
+
+    const string Shop = Camera + "SemiPopupBase/SemiPopupControl/ShopBackGround";
+    const string ShopList = Shop + "/SemiPopupScrollView";
+
+    [Fact]
+    public void MedalShopShowsTabsAndItemsAndExchangesAnItem()
+    {
+        StartGame();
+        new MedalBuildHelper().CreateExchangeMedalShop();
+        Settle();
+        Assert.Contains("POST /api/exchange_medal_shop tab_number=0", Server.Requests);
+        Assert.Equal(new[] { "Pick Up", "Limited", "Items", "Other" }, Children(Shop, "TabMedal").Select(t => t.GetComponentInChildren<UILabel>().text));
+        Assert.Equal(2, Children(ShopList, "Frame").Length);
+        Assert.Contains("70", Labels(Shop));
+
+        TapObject(Children(Shop, "TabMedal")[2]);
+        Assert.Contains("POST /api/exchange_medal_shop tab_number=2", Server.Requests);
+        Tap(ShopList + "/Frame/Buy");
+        Assert.Contains("Exchange 30 medals for\nStamina drink x3?\nMedals: 70 -> 40", Labels(Camera + "PopupBase"));
+        var shopReply = System.IO.Path.Combine(DataDir, "api/exchange_medal_shop.json");
+        System.IO.File.WriteAllText(shopReply, System.IO.File.ReadAllText(shopReply).Replace("\"medal_count\": 70", "\"medal_count\": 40"));
+        Tap(Camera + "PopupBase/Background/OKButton");
+        Assert.Contains("POST /api/medal_exchange m_medal_exchange_id=11", Server.Requests);
+        Assert.Contains("Exchange complete.", Labels(Camera + "PopupControl"));
+        Assert.Equal(2, Server.Requests.Count(r => r == "POST /api/exchange_medal_shop tab_number=2"));
+        Assert.Contains("40", Labels(Shop));
+    }
+
+    [Fact]
+    public void MedalItemWithoutEnoughMedalsAlertsInsteadOfConfirming()
+    {
+        StartGame();
+        new MedalBuildHelper().CreateExchangeMedalShop();
+        Settle();
+        var frames = Children(ShopList, "Frame");
+        Assert.Null(frames[0].transform.Find("MedalMask"));
+        Assert.NotNull(frames[1].transform.Find("MedalMask"));
+
+        TapObject(frames[1].transform.Find("Buy").gameObject);
+        Assert.Null(Find(Camera + "PopupBase"));
+        Assert.Contains("Not enough medals.\nYou have 70.", Labels(Camera + "PopupControl"));
+        Tap(Camera + "PopupControl/Background/OKButton");
+        TapObject(frames[0].transform.Find("Buy").gameObject);
+        Tap(Camera + "PopupBase/Background/NGButton");
+        Assert.Null(Find(Camera + "PopupBase"));
+        Assert.DoesNotContain(Server.Requests, r => r.Contains("/api/medal_exchange "));
+    }
+
     class RecordingGachaController : Gacha.GachaControllerBase
     {
         public readonly List<string> Calls = new List<string>();
@@ -58,9 +116,6 @@ public class ShopGachaStoryTests : GameTest
     public void AchievementHurdlePopupShowsHurdlesOpensDetailAndCloses()
     {
         StartGame();
-        // The story map bundle, as the downloads leave it.
-        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(ResourceAssetBundle.StoryMap.Path));
-        System.IO.File.WriteAllBytes(ResourceAssetBundle.StoryMap.Path, new byte[1]);
         AchievementHurdlePopupBuildHelper.Create(7);
         Settle();
         Assert.Contains("POST /api/achievement_hurdle_check episode_id=7", Server.Requests);
@@ -89,39 +144,48 @@ public class ShopGachaStoryTests : GameTest
     }
 
     [Fact]
-    public void StorySnsMovesKeepABackHistoryWithScrollOffsets()
+    public void StorySnsLinkAndBackMoveToTheSnsSceneAndRestoreTheOffset()
     {
         StartGame();
-        var sns = SessionManager.StorySns;
-        var from = new CountedScene();
-        sns.BackScene = from;
         StorySnsScrollBuildHelper.OffsetY = 120;
-
         StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
         Settle();
         Assert.Same(Scene.StorySns, VFSceneManager.CurrentScene);
         Assert.Equal(0, StorySnsScrollBuildHelper.OffsetY);
+
         StorySnsScrollBuildHelper.OffsetY = 40;
         StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
         StorySnsMoveHelper.ToBack();
         Assert.Equal(40, StorySnsScrollBuildHelper.OffsetY);
         StorySnsMoveHelper.ToBack();
+        Settle();
         Assert.Equal(120, StorySnsScrollBuildHelper.OffsetY);
+        Assert.Same(Scene.StorySns, VFSceneManager.CurrentScene);
+    }
+
+    [Fact]
+    public void StorySnsHomeAndLeavingResetTheBackHistory()
+    {
+        StartGame();
+        var from = new CountedScene();
+        SessionManager.StorySns.BackScene = from;
+        var home = SessionManager.StorySns.CurrentSceneDto;
+        StorySnsScrollBuildHelper.OffsetY = 120;
+        StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
+        StorySnsScrollBuildHelper.OffsetY = 40;
+        StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
 
         // Home drops the pages above it and starts at the top.
-        StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
         StorySnsMoveHelper.ToHome();
+        Assert.Same(home, SessionManager.StorySns.CurrentSceneDto);
         Assert.Equal(0, StorySnsScrollBuildHelper.OffsetY);
-        StorySnsMoveHelper.ToBack();
-        Assert.Equal(0, sns.CurrentSceneDto.ScrolledOffsetY);
 
         // Leaving without a scene goes back to where the SNS was opened from, with a fresh history.
         StorySnsScrollBuildHelper.OffsetY = 80;
-        StorySnsMoveHelper.ToLink(new StorySnsSceneDto());
         StorySnsMoveHelper.ToOther();
         Settle();
         Assert.Same(from, VFSceneManager.CurrentScene);
         Assert.Equal(1, from.Loads);
-        Assert.Equal(0, sns.CurrentSceneDto.ScrolledOffsetY);
+        Assert.Equal(0, SessionManager.StorySns.CurrentSceneDto.ScrolledOffsetY);
     }
 }

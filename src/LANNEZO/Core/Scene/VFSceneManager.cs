@@ -11,7 +11,6 @@ namespace LANNEZO.Core
 	public class VFSceneManager : AbstractVFPermanent
 	{
 		GameObject mainCamera;
-		AbstractVFScene currentScene;
 
 		// Runs the scenes' coroutines.
 		public static VFSceneManager SceneController { get { return GetInstance<VFSceneManager>(); } }
@@ -33,7 +32,8 @@ namespace LANNEZO.Core
 			}
 		}
 
-		// Kept on the manager, so a new run (a fresh engine) starts with none.
+		// Kept on the manager object, so a fresh start has no scene yet.
+		AbstractVFScene currentScene;
 		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
 		public static IVFResourceBGM BGM { get; private set; }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using LANNEZO.Core;
 using UnityEngine;
 using Xunit;
@@ -9,6 +11,17 @@ using Xunit;
 public class ShopGachaStoryTests : GameTest
 {
     const string Camera = "UIRoot/Camera/";
+
+    // The program's start with an event home that opens no entry popups: their panels would stand
+    // over these screens under the same names.
+    new void StartGame()
+    {
+        var file = Path.Combine(DataDir, "api/event/mypage.json");
+        var reply = JsonNode.Parse(File.ReadAllText(file));
+        reply["get_point_bonus_list"] = new JsonArray();
+        File.WriteAllText(file, reply.ToJsonString());
+        GameTest.StartGame();
+    }
 
     static string[] Labels(string path)
     {

@@ -30,12 +30,17 @@ public class OfferBattleTests : GameTest
         Reply("api/event/" + api, json.ToJsonString());
     }
 
-    // The offer scene, as the event home's offer button moves to it.
-    static void OpenOffer()
+    // The offer scene from the event home's offer button; the program starts on a home without
+    // entry popups.
+    void OpenOffer()
     {
-        if (VFSceneManager.CurrentScene == null) StartGame();
-        Scene.EventBattleOffer.Move();
-        Settle();
+        if (VFSceneManager.CurrentScene == null)
+        {
+            Edit("mypage", r => r["get_point_bonus_list"] = new JsonArray());
+            StartGame();
+        }
+        if (VFSceneManager.CurrentScene != Scene.EventBattleOffer) Tap("UIRoot/Camera/SceneBase/OfferButton");
+        else { Scene.EventBattleOffer.Move(); Settle(); }
     }
 
     // Clip events are art the stand-in does not fire: sent here as the clip would.
@@ -65,10 +70,10 @@ public class OfferBattleTests : GameTest
         Assert.NotNull(Find(Ready + "coolDeckController/AdvantageBalloon"));
         Assert.Null(Find(Ready + "passionDeckController/AdvantageBalloon"));
         Assert.Equal("object_event_deck_special_ability_small_1", Sprite(Ready + "passionDeckController/SpecialAbilityMarkList0"));
-        Assert.Matches("^Time left (30:00|29:5[0-9])$", Text(Ready + "TimeLimitLabel"));
-        Assert.Equal("1 / 5", Text(Ready + "OfferStaminaLabel"));
-        Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList0"));
-        Assert.Null(Find(Ready + "OfferStaminaProgressSpriteList1"));
+        Assert.Matches("^Time left (59:00|58:5[0-9])$", Text(Ready + "TimeLimitLabel"));
+        Assert.Equal("3 / 5", Text(Ready + "OfferStaminaLabel"));
+        Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList2"));
+        Assert.Null(Find(Ready + "OfferStaminaProgressSpriteList3"));
         Assert.Equal("Stamina x3", Text(Boost + "UseStaminaLabelList2"));
 
         Assert.Equal("450", Text(Boost + "DeckTotalPowerLabel"));
@@ -121,18 +126,15 @@ public class OfferBattleTests : GameTest
     [Fact]
     public void StartChecksTimeThenStaminaThenMembersAndLaterGoesHome()
     {
-        // One stamina against the default boost's two: the recovery list, no play.
+        // Three stamina against the top boost's five: the recovery list, no play.
         OpenOffer();
+        Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
         Assert.Equal("Recover battle stamina?", Text(Popup + "AlertMessage"));
         Tap(Popup + "CloseButton");
 
         // Enough stamina, three members in all.
-        Edit("battle_offer_ready", r =>
-        {
-            r["event_common"]["event_battle_stamina"] = 5;
-            r["deck_list"][0]["card_list"][1] = null;
-        });
+        Edit("battle_offer_ready", r => r["deck_list"][0]["card_list"][1] = null);
         OpenOffer();
         Tap(Ready + "BattleStartButton");
         Assert.Equal("Not enough members for this offer.\nAdd members to your team.", Text(Popup + "AlertMessage"));
@@ -158,8 +160,10 @@ public class OfferBattleTests : GameTest
     [Fact]
     public void Job9_StaminaRecoveryByItemRefreshesTheReadyViewAndCoinsShortShowTheAlert()
     {
+        Edit("mypage", r => { r["get_point_bonus_list"] = new JsonArray(); r["common"]["coin_count"] = 0; });
+        StartGame();
         OpenOffer();
-        Tap(Boost + "BattleBoostButtonList2");
+        Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
 
         Tap(Popup + "UseExchangeButton");
@@ -174,18 +178,18 @@ public class OfferBattleTests : GameTest
         Tap(Popup + "ExecuteButton");
         Assert.EndsWith("m_event_offer_battle_stamina_recover_item_id=11&use_item_count=1&use_exchange_coin_count=0", Request("offer_stamina_recovery"));
         Tap(Popup + "OKButton");
-        Assert.Equal("3 / 5", Text(Ready + "OfferStaminaLabel"));
-        Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList2"));
-        Assert.Equal(2, SessionManager.EventBattleOffer.BoostIndex);
-        Assert.Equal("600", Text(Boost + "DeckTotalPowerLabel"));
+        Assert.Equal("4 / 5", Text(Ready + "OfferStaminaLabel"));
+        Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList3"));
+        Assert.Equal(4, SessionManager.EventBattleOffer.BoostIndex);
+        Assert.Equal("900", Text(Boost + "DeckTotalPowerLabel"));
     }
 
     [Fact]
     public void RecoveryConfirmSendsTheCoinChoiceAndFollowsTheReplyStatus()
     {
-        Edit("battle_offer_ready", r => r["common"]["coin_count"] = 5);
         Edit("offer_stamina_recovery", r => { r["recover_status"] = 1; r.AsObject().Remove("event_common"); });
         OpenOffer();
+        Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
         Tap(Popup + "UseExchangeButton");
         Tap(Popup + "ExchangeShopButton");
@@ -202,16 +206,15 @@ public class OfferBattleTests : GameTest
         Assert.Equal("Battle stamina is already full.", Text(Popup + "Label"));
         Tap(Popup + "OKButton");
         Assert.Null(Find(Popup + "OKButton"));
-        Assert.Equal("1 / 5", Text(Ready + "OfferStaminaLabel"));
+        Assert.Equal("3 / 5", Text(Ready + "OfferStaminaLabel"));
     }
 
     [Fact]
     public void Job10_22_26_PlayShowsTheEffectThenPointsRewardsGreetingAndGoesHome()
     {
         OpenOffer();
-        Tap(Boost + "BattleBoostButtonList0");
         Tap(Ready + "BattleStartButton");
-        Assert.StartsWith("boost_index=0", Request("battle_offer_play").Split(' ')[2]);
+        Assert.StartsWith("boost_index=1", Request("battle_offer_play").Split(' ')[2]);
         Assert.Equal("The shoot starts soon. Who can help?", Text(Effect + "/snsView/contentRoot/contentPrefab(Clone)/messageLabel"));
 
         SkipPlayEffect();
@@ -238,7 +241,6 @@ public class OfferBattleTests : GameTest
     {
         Edit("battle_offer_play", r => r["success_flag"] = false);
         OpenOffer();
-        Tap(Boost + "BattleBoostButtonList0");
         Tap(Ready + "BattleStartButton");
         SkipPlayEffect();
         Assert.Equal(2, Sent("battle_offer_ready"));
@@ -263,6 +265,7 @@ public class OfferBattleTests : GameTest
     [Fact]
     public void Job26_PointBonusGetPopupShowsTheRewardAndCloses()
     {
+        Edit("mypage", r => r["get_point_bonus_list"] = new JsonArray());
         StartGame();
         bool closed = false;
         new EventPointBonusGetPopupHelper().Create(new EventPointBonusDto

@@ -79,16 +79,17 @@ static class Player
         return node;
     }
 
+    // GetComponents, not GetComponent, so that looking does not add components to placeholders.
     static void Dump(Transform node, string path)
     {
         var line = path;
-        var label = node.GetComponent<UILabel>();
+        var label = node.GetComponents<UILabel>().FirstOrDefault();
         if (label != null) line += "  label \"" + label.text + "\"";
-        var sprite = node.GetComponent<UISprite>();
+        var sprite = node.GetComponents<UISprite>().FirstOrDefault();
         if (sprite != null) line += "  sprite " + sprite.spriteName;
-        var texture = node.GetComponent<UITexture>();
+        var texture = node.GetComponents<UITexture>().FirstOrDefault();
         if (texture != null && texture.mainTexture != null) line += "  texture " + texture.mainTexture.name;
-        var button = node.GetComponent<UIButton>();
+        var button = node.GetComponents<UIButton>().FirstOrDefault();
         if (button != null) line += button.isEnabled ? "  button" : "  button (disabled)";
         Console.WriteLine(line);
         foreach (Transform child in node)

@@ -126,7 +126,6 @@ public static class TutorialEffectBuildHelper
 		{
 			NameAndDepth = Depth.Effect,
 			Texture = dto.EffectPic,
-			LocalPosition = dto.DialogPosition,
 			Animation = new PopupAnimation(),
 			OnClick = () => isClosed = true,
 		});

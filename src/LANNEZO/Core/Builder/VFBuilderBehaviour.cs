@@ -11,7 +11,7 @@ namespace LANNEZO.Core
 	{
 		internal VFGameObjectBuilder Builder;
 
-		bool IsDestroying;
+		internal bool IsDestroying;
 		Vector2 Drag;
 
 		void Update()

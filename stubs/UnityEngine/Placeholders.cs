@@ -56,9 +56,11 @@ namespace UnityEngine
         static bool Wanted(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract;
         static object Make(GameObject parent, string name, Type t)
         {
-            // A field of the type of a component that the object or a placeholder above it carries (a part
-            // pointing back at its unit) is wired to that component, as in the prefab.
-            for (var p = parent; t != typeof(GameObject) && p != null && p.isPlaceholder; p = p.transform.parent?.gameObject)
+            // A field of the type of a game component that the object or a placeholder above it carries (a
+            // part pointing back at its unit) is wired to that component, as in the prefab. Engine and UI
+            // parts (a page's own grid under its list's grid) are the part's own.
+            bool gameType = t.Assembly != typeof(GameObject).Assembly && t.Assembly.GetName().Name != "NGUI";
+            for (var p = parent; gameType && t != typeof(GameObject) && p != null && p.isPlaceholder; p = p.transform.parent?.gameObject)
                 if (p.GetComponentNoAdd(t) is Component own && own.GetType() == t) return own;
             GameObject child = null;
             foreach (var ch in parent.transform.children) if (ch.name == name && !ch.destroyed) { child = ch.gameObject; break; }

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using EventRoutineResult;
 using LANNEZO.Core;
 using NewCharaGreeting;
@@ -29,20 +31,22 @@ public class EventTeamEditTests : GameTest
         Settle();
     }
 
-    static void StartHome()
+    // The event home with no entry popups; its routine button opens member choice once the teams
+    // are fixed, team edit before.
+    void StartHome(bool deckFixed = true)
     {
+        var file = Path.Combine(DataDir, "api/event/mypage.json");
+        var reply = JsonNode.Parse(File.ReadAllText(file));
+        reply["get_point_bonus_list"] = new JsonArray();
+        reply["deck_fix_flag"] = deckFixed;
+        File.WriteAllText(file, reply.ToJsonString());
         StartGame();
-        new EventMypageDao(dto => { }).Execute();
-        Settle();
     }
 
-    // The event home's state (stamina 30 of 60, coins 1200, card box 100), then the team popup.
     void Open(bool memberChoice)
     {
-        StartHome();
-        if (memberChoice) EventDeckEditPopupBuildHelper.CreateMemberChoice();
-        else EventDeckEditPopupBuildHelper.CreateDeckEdit();
-        Settle();
+        StartHome(memberChoice);
+        Tap("UIRoot/Camera/SceneBase/RoutineButton");
     }
 
     [Fact]

@@ -121,11 +121,11 @@ public class EventTeamEditTests : GameTest
         Open(true);
         Assert.Equal("Choose 1 more.", Text(Popup + "DetailLabel"));
         Assert.False(Enabled(Popup + "ExecuteButton"));
-        TapNth(Popup.TrimEnd('/'), "Thumbnail", 8);
+        Tap(Popup + "Frame/ThumbnailBase/Thumbnail");
         Assert.True(Enabled(Popup + "ExecuteButton"));
 
         Tap(Popup + "ExecuteButton");
-        Assert.Contains(Play + "m_event_id=1&m_event_routine_id=3&u_card_collect_ids=501%2C502%2C503%2C504", Server.Requests);
+        Assert.Contains(Play + "m_event_id=1&m_event_routine_id=3&u_card_collect_ids=502%2C503%2C504%2C501", Server.Requests);
         Assert.Equal(20, SessionManager.EventCommon.event_routine_stamina);
         Assert.NotNull(SessionManager.EventRoutinePlay.eventRoutinePlayData);
         Assert.Equal(5400, LocalPushHelper.Reserved[10].seconds);
@@ -195,7 +195,7 @@ public class EventTeamEditTests : GameTest
     public void StartNeedsFourCardsThenRoomInTheBoxThenStamina()
     {
         Open(true);
-        TapNth(Popup.TrimEnd('/'), "Thumbnail", 8);
+        Tap(Popup + "Frame/ThumbnailBase/Thumbnail");
         TapNth(Popup.TrimEnd('/'), "Thumbnail", 5);
         Assert.Equal(4, SessionManager.EventDeckList.select_card_list.Count);
         TapNth(Popup.TrimEnd('/'), "Thumbnail", 0);
@@ -227,7 +227,7 @@ public class EventTeamEditTests : GameTest
     public void RecoveryConfirmSendsItsRequestThenStartsAgain()
     {
         Open(true);
-        TapNth(Popup.TrimEnd('/'), "Thumbnail", 8);
+        Tap(Popup + "Frame/ThumbnailBase/Thumbnail");
         SessionManager.EventCommon.event_routine_stamina = 5;
         Tap(Popup + "ExecuteButton");
         TapNth("UIRoot/Camera", "StaminaSmallButton", 1);

@@ -21,6 +21,7 @@ public static class SessionManager
     public static EventOfferStaminaRecoverySession EventOfferStaminaRecovery { get; private set; }
     public static EventRankingSession EventRanking { get; private set; }
     public static GachaSession Gacha { get; private set; }
+    public static MissionBattleSession MissionBattle { get; private set; }
     public static ShopSession Shop { get; private set; }
     public static StorySession Story { get; private set; }
     public static StoryMapSession StoryMap { get; private set; }

@@ -9,6 +9,12 @@ public class CommonSession
     public int reg_step { get; set; }
 }
 
+/// <summary>Values of reg_step: the tutorial step the player is on.</summary>
+public static class UStatusRegStep
+{
+    public const int TUTORIAL_MISSION_BATTLE = 50;
+}
+
 public class CardCommonSession
 {
     public int own_card_count { get; set; }
@@ -28,6 +34,15 @@ public class CardDetailSession
 public class EventRankingSession
 {
     public int BorderId { get; set; }
+}
+
+/// <summary>
+/// The player's picks in the current mission battle, 1-based deck slots in turn order; sent with
+/// the result request.
+/// </summary>
+public class MissionBattleSession
+{
+    public System.Collections.Generic.List<int> PlayerSelectCardList { get; set; }
 }
 
 public class ShopSession

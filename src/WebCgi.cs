@@ -94,6 +94,9 @@ public static class WebCgi
     });
     public static readonly IVFCgi EventBattleOfferGiveUpCgi = new Cgi("api/event/battle_offer_give_up");
 
+    // Mission battle: the player's picks in turn order.
+    public static readonly IVFCgi MissionBattleResult = new Cgi("api/mission_battle/result", () => new VFJsonDictionary { { "select_card_list", SessionManager.MissionBattle.PlayerSelectCardList } });
+
     // Web pages
     public static readonly IVFCgi FlickBannerToWeb = new Cgi("web/banner?from=game");
     public static readonly IVFCgi EventHowToPlay = new Cgi("web/event_how_to_play");

@@ -14,16 +14,7 @@ using Updater = SolteDor.VCDownloadUtility.VCDownloadApiHandler;
 // Job 20 (downloads): the DLC updater and VFDownloadDao against the server stand-in.
 public class DownloadTests : GameTest
 {
-    // VCDownloadUtility fixes its list path once per process (the persistent folder never moves in a
-    // game), so these tests share one persistent folder, emptied before each.
-    static readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-tests", "download-" + Environment.ProcessId);
-    static string SaveRoot { get { return Path.Combine(Persistent, "dlc"); } }
-
-    public DownloadTests()
-    {
-        if (Directory.Exists(Persistent)) Directory.Delete(Persistent, true);
-        Application.persistentDataPath = Persistent;
-    }
+    static string SaveRoot { get { return Path.Combine(Application.persistentDataPath, "dlc"); } }
 
     [Fact]
     public void UpdaterFetchesTheServersFilesAndSavesTheList()

@@ -33,7 +33,11 @@ public abstract class GameTest : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.Copy(file, copy);
         }
-        Application.persistentDataPath = Path.Combine(root, "persistent");
+        // One persistent folder per process, emptied for each test: the DLC updater fixes its list's
+        // path once per process (a game's persistent folder never moves).
+        var persistent = Path.Combine(Path.GetTempPath(), "game-tests", "persistent-" + Environment.ProcessId);
+        if (Directory.Exists(persistent)) Directory.Delete(persistent, true);
+        Application.persistentDataPath = persistent;
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;

@@ -11,6 +11,7 @@ namespace LANNEZO.Core
 	public class VFSceneManager : AbstractVFPermanent
 	{
 		GameObject mainCamera;
+		AbstractVFScene currentScene;
 
 		// Runs the scenes' coroutines.
 		public static VFSceneManager SceneController { get { return GetInstance<VFSceneManager>(); } }
@@ -32,13 +33,14 @@ namespace LANNEZO.Core
 			}
 		}
 
-		public static AbstractVFScene CurrentScene { get; private set; }
+		// Kept on the manager, so a new run (a fresh engine) starts with none.
+		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
 		public static IVFResourceBGM BGM { get; private set; }
 
 		public static void Move(AbstractVFScene scene)
 		{
-			CurrentScene = scene;
+			SceneController.currentScene = scene;
 			foreach (Transform child in MainCamera.transform) Destroy(child.gameObject);
 			Engine.ClearScene();
 			SceneController.StartCoroutine(SceneController.Load(scene));

@@ -14,7 +14,7 @@ using Updater = SolteDor.VCDownloadUtility.VCDownloadApiHandler;
 // Job 20 (downloads): the DLC updater and VFDownloadDao against the server stand-in.
 public class DownloadTests : GameTest
 {
-    static string SaveRoot { get { return Path.Combine(Application.persistentDataPath, "dlc"); } }
+    static string SaveRoot { get { return Path.Combine(Persistent, "dlc"); } }
 
     [Fact]
     public void UpdaterFetchesTheServersFilesAndSavesTheList()

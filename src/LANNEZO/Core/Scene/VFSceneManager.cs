@@ -6,12 +6,11 @@ namespace LANNEZO.Core
 	/// <summary>
 	/// Leaves the current scene and loads the next: the scene's objects under MainCamera are removed
 	/// with every other object that does not survive a scene change, then the new scene's request
-	/// runs, its panels are built under MainCamera and its Init is called.
+	/// runs, its Init is called and its panels are built under MainCamera.
 	/// </summary>
 	public class VFSceneManager : AbstractVFPermanent
 	{
 		GameObject mainCamera;
-		AbstractVFScene currentScene;
 
 		// Runs the scenes' coroutines.
 		public static VFSceneManager SceneController { get { return GetInstance<VFSceneManager>(); } }
@@ -33,7 +32,8 @@ namespace LANNEZO.Core
 			}
 		}
 
-		// Kept on the manager, so a new run (a fresh engine) starts with none.
+		// Kept on the manager object, so a fresh start has no scene yet.
+		AbstractVFScene currentScene;
 		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
 		public static IVFResourceBGM BGM { get; private set; }
@@ -58,8 +58,9 @@ namespace LANNEZO.Core
 				if (result == false || CurrentScene != scene) yield break;
 			}
 			BGM = scene.BGM;
-			foreach (var panel in scene.PanelList) panel.Create(MainCamera);
+			// Init before the panels: the offer scene's Init picks the boost its panels show.
 			scene.Init();
+			foreach (var panel in scene.PanelList) panel.Create(MainCamera);
 		}
 	}
 }

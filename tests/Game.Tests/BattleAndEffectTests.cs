@@ -44,7 +44,7 @@ public class MissionBattleTests : GameTest
         for (int turn = 0; turn < 4; turn++)
         {
             // The last card is picked for the player.
-            if (turn < 3) Tap("MissionBattle/battlePlayerDeckController/cardButtonList" + turn);
+            if (turn < 3) Tap("MissionBattle/mainController/battlePlayerDeckController/cardButtonList" + turn);
             ClipEvent("fightView", "OnCompleteFinishAnimation");
             ClipEvent("memberBattleResultView", "OnCompleteAppearAnimation");
             ClipEvent("memberBattleResultView", "OnCompleteDisappearAnimation");
@@ -54,9 +54,10 @@ public class MissionBattleTests : GameTest
         ClipEvent("leaderBattleResultView", "OnCompleteAppearAnimation");
         ClipEvent("leaderBattleResultView", "OnCompleteDisappearAnimation");
 
-        var result = Find("MissionBattle/battleUnit/resultSprite").GetComponent<UISprite>();
+        var result = Find("MissionBattle/resultSprite").GetComponent<UISprite>();
         Assert.True(RunUntil(() => result.spriteName != null));
         Assert.Equal("object_battle_win", result.spriteName);
+        Assert.Null(Find("MissionBattle/mainController"));
         Assert.Equal(new[] { true, false, true, false }, main.IsMemberWinList);
         Assert.Contains("POST /api/mission_battle/result select_card_list=[1,2,3,4]", Server.Requests.Select(Uri.UnescapeDataString));
         Assert.Null(Find("UIRoot/MissionBattlePlayEffect"));
@@ -78,7 +79,7 @@ public class MissionBattleTests : GameTest
             m.own_member_data_list["1"].pure_attribute_boost_list = Table(attributeBoost);
         });
         Assert.True(RunUntil(() => main.BattlePhase == BattlePhase.CARD_SELECT));
-        Tap("MissionBattle/battlePlayerDeckController/cardButtonList0");
+        Tap("MissionBattle/mainController/battlePlayerDeckController/cardButtonList0");
 
         Assert.True(RunUntil(() => main.IsMemberWinList.Count == 1));
         Assert.Equal(playerWins, main.IsMemberWinList[0]);
@@ -103,8 +104,9 @@ public class MissionBattleTests : GameTest
         if (change != null) change(dto);
         var screen = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("MissionBattle"));
         screen.name = "MissionBattle";
-        screen.GetComponent<UIPanel>();   // the screen is a panel, its cards widgets in it
-        var main = screen.GetComponent<BattlePhaseMainController>();
+        screen.GetComponent<UIPanel>();
+        screen.GetComponent<MissionBattleUnit>();
+        var main = Find("MissionBattle/mainController").GetComponent<BattlePhaseMainController>();
         main.StartCoroutine(main.Initialize(dto));
         return main;
     }

@@ -124,6 +124,9 @@ public static class WebCgi
     public static readonly IVFCgi EventStoryInfo = new Cgi("api/event/story_info");
     public static readonly IVFCgi EventStoryReadNotification = new Cgi("api/event/story_read_notification", () => new VFJsonDictionary { { "story_id", SessionManager.Story.SelectStoryId } });
 
+    // Mission battle: the player's picks in turn order.
+    public static readonly IVFCgi MissionBattleResult = new Cgi("api/mission_battle/result", () => new VFJsonDictionary { { "select_card_list", SessionManager.MissionBattle.PlayerSelectCardList } });
+
     // Web pages
     public static readonly IVFCgi FlickBannerToWeb = new Cgi("web/banner?from=game");
     public static readonly IVFCgi EventHowToPlay = new Cgi("web/event_how_to_play");

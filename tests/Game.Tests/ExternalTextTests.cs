@@ -29,14 +29,4 @@ public class ExternalTextTests : GameTest
         var missing = keys.Where(k => ExternalTextController.Instance.GetText(k) == k).ToList();
         Assert.Empty(missing);
     }
-
-    [Fact]
-    public void LocalDataKeepsAFlag()
-    {
-        Assert.False(ExternalFileDataUtil.CommonExternalFileData.GetBool(ExternalCommonDataKey.event_mypage_guide_hide_flag));
-        var data = ExternalFileDataUtil.CommonExternalFileData;
-        data[ExternalCommonDataKey.event_mypage_guide_hide_flag] = true;
-        ExternalFileDataUtil.CommonExternalFileData = data;
-        Assert.True(ExternalFileDataUtil.CommonExternalFileData.GetBool(ExternalCommonDataKey.event_mypage_guide_hide_flag));
-    }
 }

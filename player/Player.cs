@@ -1,6 +1,8 @@
 // Does the Unity player's part and no more: starts the game's start class on the frame loop, then
 // reads commands from standard input, one a line, running frames between them:
-//   tap PATH | type PATH TEXT | frames N | dump | quit
+//   tap PATH | type PATH TEXT | send PATH MESSAGE | frames N | dump | quit
+// send delivers a message to an object as an animation clip's event would: the clips are blank
+// placeholders here and carry no events of their own.
 // PATH is an object's path from its root, as dump prints it.
 using System;
 using System.Linq;
@@ -39,6 +41,12 @@ static class Player
                     field.Submit();
                     Settle();
                     break;
+                case "send":
+                    var receiver = words.Length > 2 ? Find(words[1]) : null;
+                    if (receiver == null) break;
+                    receiver.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
+                    Settle();
+                    break;
                 case "frames":
                     for (int i = int.Parse(words[1]); i > 0; i--) Frame();
                     break;
@@ -48,7 +56,7 @@ static class Player
                 case "quit":
                     return;
                 default:
-                    Console.WriteLine("commands: tap PATH | type PATH TEXT | frames N | dump | quit");
+                    Console.WriteLine("commands: tap PATH | type PATH TEXT | send PATH MESSAGE | frames N | dump | quit");
                     break;
             }
         }

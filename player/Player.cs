@@ -3,8 +3,9 @@
 //   tap PATH | type PATH TEXT | send PATH MESSAGE | frames N | dump | quit
 // send delivers a message to an object as an animation clip's event would: the clips are blank
 // placeholders here and carry no events of their own.
-// PATH is an object's path from its root, as dump prints it.
+// PATH is an object's path from its root, as dump prints it (Name#2 for the second of a name).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using LANNEZO.Core;
@@ -81,7 +82,10 @@ static class Player
         var node = Engine.Roots.FirstOrDefault(r => r.activeSelf && r.name == names[0]);
         for (int i = 1; node != null && i < names.Length; i++)
         {
-            node = node.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.name == names[i]);
+            // "Name#2" is the second active child of that name, as dump prints it.
+            var name = names[i].Split('#');
+            node = node.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf && g.name == name[0])
+                .Skip(name.Length > 1 ? int.Parse(name[1]) - 1 : 0).FirstOrDefault();
         }
         if (node == null) Console.WriteLine("not found: " + path);
         return node;
@@ -100,9 +104,13 @@ static class Player
         var button = node.GetComponents<UIButton>().FirstOrDefault();
         if (button != null) line += button.isEnabled ? "  button" : "  button (disabled)";
         Console.WriteLine(line);
+        var seen = new Dictionary<string, int>();
         foreach (Transform child in node)
         {
-            if (child.gameObject.activeSelf) Dump(child, path + "/" + child.name);
+            if (!child.gameObject.activeSelf) continue;
+            int count;
+            seen[child.name] = count = seen.TryGetValue(child.name, out count) ? count + 1 : 1;
+            Dump(child, path + "/" + child.name + (count > 1 ? "#" + count : ""));
         }
     }
 }

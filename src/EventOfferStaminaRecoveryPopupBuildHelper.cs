@@ -213,7 +213,7 @@ public class EventOfferStaminaRecoveryPopupBuildHelper
     {
         var builder = new ButtonBuilder
         {
-            NameAndDepth = Depth.StaminaMiddleButton,
+            NameAndDepth = Depth.UseExchangeButton,
             Sprite = CommonAtlas.RectSmallGold,
             SpriteType = UIBasicSprite.Type.Sliced,
             LocalPosition = new VFPosition(5f, -22, 0f),

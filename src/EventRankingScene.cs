@@ -83,8 +83,7 @@ public class EventRankingScene : AbstractVFScene
         MyPartnerFile,
         UserNameLabel,
         UserPointLabel,
-        MyRank,
-        BackButton
+        MyRank
     }
 
 
@@ -551,7 +550,7 @@ public class EventRankingScene : AbstractVFScene
     private IVFGameObjectBuilder CreateBackButtonBuilder()
     {
         ButtonBuilder builder = new ButtonBuilder();
-        builder.NameAndDepth = Depth.BackButton;
+        builder.NameAndDepth = Depth.BonusButton;
         builder.Sprite = EventRankingAtlas.BackButton;
         builder.SpriteType = UIBasicSprite.Type.Sliced;
         builder.LocalPosition = new VFPosition(-189, 321);

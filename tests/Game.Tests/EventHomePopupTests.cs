@@ -121,7 +121,7 @@ public class EventHomePopupTests : GameTest
         Assert.Equal("[b]1st", Text("UIRoot/Camera/BonusPopupBase/BonusListView/Contents/RewardItemName"));
         Tap("UIRoot/Camera/BonusPopupBase/CloseButton");
 
-        Tap(Home + "BackButton");
+        Tap(Home + "BonusButton#2");
         Await(Home + "StoryButton");
         Assert.Same(Scene.EventMypage, VFSceneManager.CurrentScene);
     }

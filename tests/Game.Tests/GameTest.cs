@@ -91,7 +91,10 @@ public abstract class GameTest : IDisposable
         var node = Engine.Roots.FirstOrDefault(r => r.activeSelf && r.name == names[0]);
         for (int i = 1; node != null && i < names.Length; i++)
         {
-            node = node.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.activeSelf && g.name == names[i]);
+            // "Name#2" is the second active child of that name, as the player's dump prints it.
+            var name = names[i].Split('#');
+            node = node.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf && g.name == name[0])
+                .Skip(name.Length > 1 ? int.Parse(name[1]) - 1 : 0).FirstOrDefault();
         }
         return node;
     }

@@ -166,13 +166,13 @@ public class OfferBattleTests : GameTest
         Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
 
-        Tap(Popup + "UseExchangeButton");
+        Tap(Popup + "UseExchangeButton#2");
         Assert.Equal("How many coins will you use?", Text(Popup + "Message"));
         Tap(Popup + "ExchangeShopButton");
         Assert.Equal("Not enough coins.\nYou have 0; this needs 1.", Text(Popup + "AlertMessage"));
         Tap(Popup + "CloseButton");
 
-        Tap(Popup + "StaminaMiddleButton");
+        Tap(Popup + "UseExchangeButton");
         Assert.Equal("How many Offer drink will you use?", Text(Popup + "Message"));
         Tap(Popup + "ExchangeShopButton");
         Tap(Popup + "ExecuteButton");
@@ -191,7 +191,7 @@ public class OfferBattleTests : GameTest
         OpenOffer();
         Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
-        Tap(Popup + "UseExchangeButton");
+        Tap(Popup + "UseExchangeButton#2");
         Tap(Popup + "ExchangeShopButton");
         Tap(Popup + "ExecuteButton");
         Assert.EndsWith("m_event_offer_battle_stamina_recover_item_id=0&use_item_count=0&use_exchange_coin_count=1", Request("offer_stamina_recovery"));

@@ -36,8 +36,6 @@ namespace LANNEZO.Core
 		AbstractVFScene currentScene;
 		public static AbstractVFScene CurrentScene { get { return SceneController.currentScene; } }
 
-		public static IVFResourceBGM BGM { get; private set; }
-
 		public static void Move(AbstractVFScene scene)
 		{
 			SceneController.currentScene = scene;
@@ -57,7 +55,7 @@ namespace LANNEZO.Core
 				// A scene whose request failed is not built; the error handler has had the failure.
 				if (result == false || CurrentScene != scene) yield break;
 			}
-			BGM = scene.BGM;
+			if (scene.BGM != null) scene.BGM.Play();
 			// Init before the panels: the offer scene's Init picks the boost its panels show.
 			scene.Init();
 			foreach (var panel in scene.PanelList) panel.Create(MainCamera);

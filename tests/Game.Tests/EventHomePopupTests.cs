@@ -25,12 +25,6 @@ public class EventHomePopupTests : GameTest
         return Find(path).GetComponent<UILabel>().text;
     }
 
-    static void TapObject(GameObject target)
-    {
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Settle();
-    }
-
     // Waits for what a tap has set off, images included, before looking.
     static void Await(string path)
     {
@@ -137,7 +131,7 @@ public class EventHomePopupTests : GameTest
         Assert.Equal(new[] { true, true, false }, rows.Select(r => r.GetComponent<UIButton>().isEnabled).ToArray());
         Assert.NotNull(rows[1].transform.Find("NewIcon"));
 
-        TapObject(rows[1]);
+        Tap(rows[1]);
         Assert.Contains("POST /api/event/story_read_notification story_id=502", Server.Requests);
         Assert.Same(Scene.Story, VFSceneManager.CurrentScene);
         Assert.Null(Find("UIRoot/Camera/SemiPopupBase"));
@@ -222,7 +216,7 @@ public class EventHomePopupTests : GameTest
         Tap("UIRoot/Camera/Control/Foreground/PullDown");
         var items = All("UIRoot/Camera/Control/Foreground/PullDown/PullDownList/SemiPopupScrollView/PullDownHighLight");
         Assert.Equal(4, items.Length);
-        TapObject(items[1]);
+        Tap(items[1]);
 
         Assert.Contains("POST /api/event/ranking border_id=1", Server.Requests);
         Assert.Single(All("UIRoot/Camera/Control/ScrollView"));

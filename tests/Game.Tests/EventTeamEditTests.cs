@@ -24,11 +24,7 @@ public class EventTeamEditTests : GameTest
     // The n-th active object of that name below path (the team frames repeat their names).
     static void TapNth(string path, string name, int n)
     {
-        var target = Find(path).GetComponentsInChildren<Transform>().Where(t => t.name == name).ElementAt(n).gameObject;
-        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Settle();
+        Tap(Find(path).GetComponentsInChildren<Transform>().Where(t => t.name == name).ElementAt(n).gameObject);
     }
 
     // The event home with no entry popups; its routine button opens member choice once the teams

@@ -104,6 +104,11 @@ public abstract class GameTest : IDisposable
     {
         var target = Find(path);
         Assert.True(target != null, "nothing to tap at " + path);
+        Tap(target);
+    }
+
+    protected static void Tap(GameObject target)
+    {
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -33,12 +33,6 @@ public class ShopGachaStoryTests : GameTest
         return Find(path).transform.Cast<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray();
     }
 
-    static void TapObject(GameObject target)
-    {
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Settle();
-    }
-
     const string Shop = Camera + "SemiPopupBase/SemiPopupControl/ShopBackGround";
     const string ShopList = Shop + "/SemiPopupScrollView";
 
@@ -53,7 +47,7 @@ public class ShopGachaStoryTests : GameTest
         Assert.Equal(2, Children(ShopList, "Frame").Length);
         Assert.Contains("70", Labels(Shop));
 
-        TapObject(Children(Shop, "TabMedal")[2]);
+        Tap(Children(Shop, "TabMedal")[2]);
         Assert.Contains("POST /api/exchange_medal_shop tab_number=2", Server.Requests);
         Tap(ShopList + "/Frame/Buy");
         Assert.Contains("Exchange 30 medals for\nStamina drink x3?\nMedals: 70 -> 40", Labels(Camera + "PopupBase"));
@@ -76,11 +70,11 @@ public class ShopGachaStoryTests : GameTest
         Assert.Null(frames[0].transform.Find("MedalMask"));
         Assert.NotNull(frames[1].transform.Find("MedalMask"));
 
-        TapObject(frames[1].transform.Find("Buy").gameObject);
+        Tap(frames[1].transform.Find("Buy").gameObject);
         Assert.Null(Find(Camera + "PopupBase"));
         Assert.Contains("Not enough medals.\nYou have 70.", Labels(Camera + "PopupControl"));
         Tap(Camera + "PopupControl/Background/OKButton");
-        TapObject(frames[0].transform.Find("Buy").gameObject);
+        Tap(frames[0].transform.Find("Buy").gameObject);
         Tap(Camera + "PopupBase/Background/NGButton");
         Assert.Null(Find(Camera + "PopupBase"));
         Assert.DoesNotContain(Server.Requests, r => r.Contains("/api/medal_exchange "));

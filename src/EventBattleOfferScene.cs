@@ -90,6 +90,8 @@ public class EventBattleOfferScene : AbstractStoryScene
         {
             return new List<IVFPanelBuilder>
             {
+                EventHeaderBuildHelper.CreateCommonHeaderPanel(false),
+                FooterBuildHelper.CreateFooterPanel(FooterBuildHelper.FooterType.NotStory,FooterBuildHelper.AllButtonsEnableState,false),
                 this.CreateBackgroundPanel(),
                 this.CreateControlPanel()
             };

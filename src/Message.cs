@@ -584,5 +584,5 @@ public static class Message
         new VFMessage("Ｅスタミナが全回復したよ❤今すぐイベントお仕事をプレイしよう✨");
 
     public static readonly IVFMessage EventBattleOfferStaminaRecover = 
-       new VFMessage("オファースタミナが全回復したよ❤今すぐイベントに参加して、オファーを成功させよう✨");
+       new VFMessage("オファースタミナが全回復したよ❤今すぐイベントに参加して、オファーを成功させよう✨", 11);
 }

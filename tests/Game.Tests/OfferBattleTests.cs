@@ -15,9 +15,12 @@ public class OfferBattleTests : GameTest
     const string Reward = "UIRoot/Camera/PopupBase/Background/";
     const string Result = "UIRoot/Camera/Control/EventBattleUnit/resultController/";
     const string Effect = "UIRoot/EventOfferPlayEffect";
+    const string Header = "UIRoot/Camera/Header/Background";
+    const string Footer = "UIRoot/Camera/Footer/Background";
 
     static string Text(string path) => Find(path).GetComponent<UILabel>().text;
     static string Sprite(string path) => Find(path).GetComponent<UISprite>().spriteName;
+    static float Y(string path) => Find(path).transform.localPosition.y;
     static void AtHome() => Assert.Same(Scene.EventMypage, VFSceneManager.CurrentScene);
     int Sent(string api) => Server.Requests.Count(r => r.Contains("/api/event/" + api));
     string Request(string api) => Server.Requests.Last(r => r.Contains("/api/event/" + api));
@@ -75,6 +78,12 @@ public class OfferBattleTests : GameTest
         Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList2"));
         Assert.Null(Find(Ready + "OfferStaminaProgressSpriteList3"));
         Assert.Equal("Stamina x3", Text(Boost + "UseStaminaLabelList2"));
+        // The event header and footer beside the ready view; a gauge tap opens its balloon.
+        Assert.Equal("[b]1,200[/b]", Text(Header + "/UpdateParts/CoinNumLabel"));
+        Assert.NotNull(Find(Header + "/UpdateParts/StaminaButton/StaminaBar"));
+        Tap(Header + "/UpdateParts/OfferStaminaButton");
+        Assert.Equal("3/5", Text(Header + "/UpdateParts/OfferStaminaButton/StaminaGauge/Balloon/StaminaLabel"));
+        Assert.NotNull(Find(Footer + "/EventButton"));
 
         Assert.Equal("450", Text(Boost + "DeckTotalPowerLabel"));
         Assert.Equal("object_offer_good", Sprite(Boost + "JudgeStatusImage"));
@@ -163,6 +172,9 @@ public class OfferBattleTests : GameTest
         Edit("mypage", r => { r["get_point_bonus_list"] = new JsonArray(); r["common"]["coin_count"] = 0; });
         StartGame();
         OpenOffer();
+        Edit("battle_offer_play", r => r["success_flag"] = false);
+        Tap(Ready + "BattleStartButton");
+        SkipPlayEffect();
         Tap(Boost + "BattleBoostButtonList4");
         Tap(Ready + "BattleStartButton");
 
@@ -182,6 +194,9 @@ public class OfferBattleTests : GameTest
         Assert.NotNull(Find(Ready + "OfferStaminaProgressSpriteList3"));
         Assert.Equal(4, SessionManager.EventBattleOffer.BoostIndex);
         Assert.Equal("900", Text(Boost + "DeckTotalPowerLabel"));
+        // The play's and the recovery's offer stamina notice are one, under 11.
+        Assert.Equal(Message.EventBattleOfferStaminaRecover.Message, LocalPushHelper.Reserved[11].message);
+        Assert.Single(LocalPushHelper.Reserved.Values, v => v.message == Message.EventBattleOfferStaminaRecover.Message);
     }
 
     [Fact]
@@ -213,7 +228,9 @@ public class OfferBattleTests : GameTest
     public void Job10_22_26_PlayShowsTheEffectThenPointsRewardsGreetingAndGoesHome()
     {
         OpenOffer();
+        float headerY = Y(Header), footerY = Y(Footer);
         Tap(Ready + "BattleStartButton");
+        Assert.True(RunUntil(() => Y(Header) == headerY + ScreenUtil.HeaderHeight && Y(Footer) == footerY - ScreenUtil.FooterHeight));
         Assert.StartsWith("boost_index=1", Request("battle_offer_play").Split(' ')[2]);
         Assert.Equal("The shoot starts soon. Who can help?", Text(Effect + "/snsView/contentRoot/contentPrefab(Clone)/messageLabel"));
 
@@ -234,6 +251,8 @@ public class OfferBattleTests : GameTest
 
         Tap(Result + "skipPanelButton");
         AtHome();
+        Assert.Equal(headerY, Y(Header));
+        Assert.Equal(footerY, Y(Footer));
     }
 
     [Fact]

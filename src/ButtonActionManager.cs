@@ -34,6 +34,8 @@ public class ButtonActionManager : MonoBehaviour
     /// </summary>
     private static int? defaultLayerMask;
     private static int LockCount = 0;
+    // This button's locks that are not yet released.
+    private int heldLockCount = 0;
     private UIButton uiButton;
     private UICamera uiCamera;
     private Vector3 big = new Vector3(1.2f, 1.2f, 1.2f);
@@ -137,9 +139,12 @@ public class ButtonActionManager : MonoBehaviour
     public void OnDisable()
     {
         ResetScale();
-        // Deactivating the object stops LockDisplay before its own Unlock runs, so the lock is
-        // released here.
-        Unlock();
+        // Deactivating the object stops LockDisplay before its own Unlock runs, so the locks this
+        // button still holds are released here.
+        for (; heldLockCount > 0; heldLockCount--)
+        {
+            Unlock();
+        }
     }
 
     public void OnPress(bool isPressed)
@@ -359,14 +364,20 @@ public class ButtonActionManager : MonoBehaviour
             // The volume field multiplies the global SE volume, for example 0.8 × 0.5 = 0.4.
             VCSoundUtility.SetVolume(VCSoundUtility.SoundType.SE, seVolume * volume);
             VCSoundUtility.Play(audioClip, VCSoundUtility.SoundType.SE);
+            VCSoundUtility.SetVolume(VCSoundUtility.SoundType.SE, seVolume);
         }
     }
 
     IEnumerator LockDisplay()
     {
         Lock();
+        heldLockCount += 1;
         yield return new WaitForSeconds(ButtonInhibitTime);
-        Unlock();
+        if (heldLockCount > 0)
+        {
+            heldLockCount -= 1;
+            Unlock();
+        }
     }
 
     void Lock()

@@ -56,19 +56,24 @@ public class Downloader
 		loadUrlList.Add( url );
 
         var proc = RequestExtension.WithTimoutAndTries(
-            () => www = new UnityEngine.WWW(url), timeOut, tryNum);
-        while(proc.MoveNext())
+            () => { if(www != null) www.Dispose(); return www = new UnityEngine.WWW(url); }, timeOut, tryNum);
+        try
         {
-            var procYield = proc.Current;
-            // Float yields from the request are progress values and are exposed through Progress.
-            if(procYield is float)
+            while(proc.MoveNext())
             {
-                Progress = (float)procYield;
+                var procYield = proc.Current;
+                // Float yields from the request are progress values and are exposed through Progress.
+                if(procYield is float)
+                {
+                    Progress = (float)procYield;
+                }
+                yield return procYield;
             }
-            yield return procYield;
-		}
-
-		loadUrlList.Remove( url );
+        }
+        finally
+        {
+            loadUrlList.Remove( url );
+        }
 
 
 
@@ -90,11 +95,17 @@ public class Downloader
                 writePathList.Add( savePath );
 				start = UnityEngine.Time.unscaledTime;
                 proc = LocalFile2.Write(savePath, bytes);
-                while(proc.MoveNext())
+                try
                 {
-                    yield return proc.Current;
+                    while(proc.MoveNext())
+                    {
+                        yield return proc.Current;
+                    }
                 }
-                writePathList.Remove( savePath );
+                finally
+                {
+                    writePathList.Remove( savePath );
+                }
 
                 // The write's last yielded value tells success from failure.
                 if(proc.Current == LocalFile2.SUCCESS_ID)
@@ -124,6 +135,7 @@ public class Downloader
                 UnityEngine.Debug.Log( "error:Download file failed\nurl:" + url);
             }
         }
+        if(www != null) www.Dispose();
         IsDone = true;
     }
 }

@@ -229,12 +229,12 @@ namespace SolteDor
                                         }
 
                                         // The hash source depends on two conditions. The saved
-                                        // list is used only when the server sets
+                                        // list is used only when the server does not set
                                         // is_force_calc_hash and the saved list has entries. In
                                         // every other case null is passed, and IsNeedDownload
                                         // hashes each existing file on disk with MD5.
                                         var chack_file_list = dlcVersionList;
-                                        if (!isForceCalcHash || dlcVersionList.Count == 0)
+                                        if (isForceCalcHash || dlcVersionList.Count == 0)
                                         {
                                             chack_file_list = null;
                                         }
@@ -727,15 +727,14 @@ namespace SolteDor
                 {
                     for (int i = 0; i < list.Count; ++i)
                     {
-                        // Access is drained without yielding, so each download runs to its end
-                        // inside this step.
+                        // Access runs over frames, one file after another.
                         var access = list[i].Access(progress => {
                             if (onProgress != null)
                             {
                                 onProgress(progress, DownloadedCount, reqList.Count);
                             }
                         }, IsNotMemBytes);
-                        while (access.MoveNext());
+                        while (access.MoveNext()) yield return access.Current;
                         if (onOneRequestEnd != null)
                         {
                             onOneRequestEnd(list[i]);

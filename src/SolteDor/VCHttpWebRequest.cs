@@ -44,9 +44,10 @@ namespace SolteDor.Core
 		IDictionary<string, object> postParams;
 		LANNEZO.Core.VFJsonDictionary getParams;
 
-		public void SetURL(string name)
+		// A URL relative to the server (such as "download_api.php") is taken under its base URL.
+		public void SetURL(string url)
 		{
-			url = VCAppConfig.ServerUrl + name;
+			this.url = new Uri(new Uri(VCAppConfig.ServerUrl), url).AbsoluteUri;
 		}
 
 		public void SetRequestParam(Dictionary<string, object> param)

@@ -244,7 +244,8 @@ public class ButtonActionTests : GameTest
         Assert.Single(Engine.Log, l => l == "SE se_01.mp3");
     }
 
-    // The rule: input comes back only when the last lock ends, with the mask it had before.
+    // The rule: input comes back only when the last lock ends, with the mask it had before. Hiding
+    // a button that holds no lock leaves the others' locks alone.
     [Fact]
     public void OverlappingClicksKeepInputLockedUntilTheLastEnds()
     {
@@ -252,9 +253,11 @@ public class ButtonActionTests : GameTest
         var camera = UnityEngine.Object.FindObjectOfType<UICamera>();
         var first = Button("First");
         var second = Button("Second");
+        var idle = Button("Idle");
         first.SendMessage("OnClick");
         Frames(3);
         second.SendMessage("OnClick");
+        idle.SetActive(false);
         Frames(8);
         Assert.Equal(0, camera.eventReceiverMask);
         Frames(3);

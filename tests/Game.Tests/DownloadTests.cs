@@ -50,6 +50,23 @@ public class DownloadTests : GameTest
         Assert.Equal(Md5("B2"), saved["b.txt"]);
     }
 
+    // An ordinary run trusts the saved hashes; a forced one hashes the files on disk.
+    [Fact]
+    public void OnlyAForcedRunRehashesTheFilesOnDisk()
+    {
+        ServeList(false, Dlc("a.txt", "A"));
+        Assert.Equal(Updater.Result.Success, Run(new Updater(null)));
+        File.WriteAllText(Path.Combine(SaveRoot, "a.txt"), "broken");
+
+        Server.Requests.Clear();
+        Assert.Equal(Updater.Result.Success, Run(new Updater(null)));
+        Assert.Empty(Fetched());
+
+        ServeList(true, Dlc("a.txt", "A"));
+        Assert.Equal(Updater.Result.Success, Run(new Updater(null)));
+        Assert.Equal("A", File.ReadAllText(Path.Combine(SaveRoot, "a.txt")));
+    }
+
     [Fact]
     public void UpdaterRetriedAfterAFailedFileFinishesAndSavesTheList()
     {

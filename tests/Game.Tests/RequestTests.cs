@@ -64,11 +64,25 @@ public class RequestTests : GameTest
     }
 
     [Fact]
+    public void DaoSendsToItsCgisDirectoryWithGetParams()
+    {
+        Reply("v2/event/ranking", "{\"rank\": 5}");
+        EventRankingDto result = null;
+        new VersionedRankingDao(dto => result = dto).Execute();
+
+        Assert.True(RunUntil(() => result != null));
+        Assert.Equal(5, result.rank);
+        Assert.Contains("POST /v2/event/ranking v=2", Server.Requests);
+    }
+
+    // A task whose connect throws ends through the handler, and the queue goes on.
+    [Fact]
     public void QueueRunsOneTaskAtATimeInOrder()
     {
         Reply("api/event/ranking", "{\"rank\": 1}");
         Reply("api/event/border_check", "{}");
         var order = new List<string>();
+        new ConnectFailingDao().Execute();
         new BorderCheckDao(dto => order.Add("border")).Execute();
         new EventRankingDao(dto => order.Add("ranking")).Execute();
         Assert.True(LANNEZO.Core.VFApiConnectManager.HasTask());
@@ -104,5 +118,29 @@ public class RequestTests : GameTest
         Assert.False(called);
         Assert.Equal(0, SessionManager.EventCommon.event_point);
         Assert.Contains(Engine.Log, line => line.Contains("closed"));
+    }
+
+    class VersionedDirectory : LANNEZO.Core.IVFDirectory
+    {
+        public string GetPath(string name) { return SolteDor.Core.VCAppConfig.ServerUrl + "v2/" + name; }
+    }
+
+    class VersionedCgi : LANNEZO.Core.AbstractVFCgi
+    {
+        protected override LANNEZO.Core.IVFDirectory Directory { get { return new VersionedDirectory(); } }
+        public override string Name { get { return "event/ranking"; } }
+        public override LANNEZO.Core.VFJsonDictionary GetParams { get { return new LANNEZO.Core.VFJsonDictionary { { "v", 2 } }; } }
+    }
+
+    class VersionedRankingDao : EventRankingDao
+    {
+        public VersionedRankingDao(System.Action<EventRankingDto> callback) : base(callback) { }
+        protected override LANNEZO.Core.IVFCgi Cgi { get { return new VersionedCgi(); } }
+    }
+
+    class ConnectFailingDao : EventRankingDao
+    {
+        public ConnectFailingDao() : base(null) { }
+        protected override void OnConnect() { throw new LANNEZO.Core.VFHttpConnectException("api/event/ranking", new SolteDor.ApiErrorInfo()); }
     }
 }

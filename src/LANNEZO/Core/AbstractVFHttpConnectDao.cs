@@ -81,7 +81,7 @@ namespace LANNEZO.Core
 
             var www = new VCHttpWebRequest();
             www.SetRequestParam(Cgi.Params, Cgi.GetParams);
-            www.SetURL(Cgi.Name);
+            www.SetURL(IsDummyJsonFlag ? Url : Cgi.Url);
 
 
             //リクエストを飛ばす

@@ -143,9 +143,11 @@ namespace LANNEZO.Core
             catch (VFHttpConnectException e)
             {
                 Debug.Log (e.Message);
-                // The handler receives the error and a callback that marks the task finished.
+                // The handler receives the error and a callback that marks the task finished and
+                // lets the queue move on.
                 VFSettingManager.Delegate.HandleHttpConnectError (e.Error, () => {
                     RunningTask.IsFinish = true;
+                    RunningTask = null;
                 });
                 yield break;
             }

@@ -61,8 +61,6 @@ public static class ChoiceGachaBuildHelper
 	/// </summary>
 	public static void Create(int index, int playIndex, bool choiceGachaFlag, List<ChoiceCardList> choiceCardList, bool gachaTopChoiceFlag)
 	{
-		// コンテンツウィンドウ
-		CreateContentsPanel().Create(BgRoot, null);
 		// Fields must be set before CreateBgPanel, because building that panel reads
 		// ChoiceCardList at once to add the rows. GachaList is cleared so a list from an earlier
 		// popup is not carried over.
@@ -74,6 +72,8 @@ public static class ChoiceGachaBuildHelper
 		GachaTopChoiceFlag = gachaTopChoiceFlag;
 		// 背景ウィンドウ
 		CreateBgPanel().Create(null);
+		// コンテンツウィンドウ
+		CreateContentsPanel().Create(BgRoot, null);
 	}
 
 	/// <summary>
@@ -81,8 +81,6 @@ public static class ChoiceGachaBuildHelper
 	/// </summary>
 	public static void Create(GachaList gachaData, Gacha.GachaCategory gachaType, bool choiceGachaFlag, List<ChoiceCardList> choiceCardList, bool gachaTopChoiceFlag)
 	{
-		// コンテンツウィンドウ
-		CreateContentsPanel().Create(BgRoot, null);
 		// Index and PlayIndex keep their old values here; the choice button reads them only when
 		// GachaTopChoiceFlag is true.
 		GachaList = gachaData;
@@ -92,6 +90,8 @@ public static class ChoiceGachaBuildHelper
 		GachaTopChoiceFlag = gachaTopChoiceFlag;
 		// 背景ウィンドウ
 		CreateBgPanel().Create(null);
+		// コンテンツウィンドウ
+		CreateContentsPanel().Create(BgRoot, null);
 	}
 
 	private static IVFPanelBuilder CreateContentsPanel()
@@ -143,8 +143,8 @@ public static class ChoiceGachaBuildHelper
 		return new VFGameObjectBuilder(
 			gameObject =>
 			{
-				// Create passes BgRoot to the contents panel before this panel is built, so that
-				// call gets the root from the previous build, or null on the first.
+				// Create builds the contents panel after this panel, so it gets this root as its
+				// parent.
 				BgRoot = gameObject;
 			}
 		)

@@ -97,6 +97,7 @@ public static class DataTransferErrorDisplayBuildHelper
         {
             NameAndDepth = PopupDepth.Label,
             LocalPosition = pos,
+            IsDestroy = () => IsPasswordErrorDisplay,
             AfterDestroy = () => { IsPasswordErrorDisplay = false; },
             AddSetting = obj => PasswordErrorDisplay = obj,
             Message = GetPasswordErrorMessage(errorType),

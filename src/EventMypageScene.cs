@@ -903,7 +903,7 @@ public class EventMypageScene : AbstractVFScene
     {
         LabelBuilder builder = new LabelBuilder();
 
-        builder.NameAndDepth = Depth.StaminaLabel;
+        builder.NameAndDepth = Depth.NeedStaminaLabel;
         builder.Width = 50;
         builder.Height = 50;
         builder.FontSize = 18;

@@ -627,6 +627,12 @@ public class EventRankingScene : AbstractVFScene
                 CreateListBaseBuildHelper().Create(parent);
                 CreateMaskButtonBuilder().Create(parent);
             }
+            // A tap while closing keeps the list, but its mask is already gone, so only the mask
+            // is rebuilt.
+            else if (Status == PullDownStatus.Opening && parent.transform.Find(Depth.MaskButton.ToString()) == null)
+            {
+                CreateMaskButtonBuilder().Create(parent);
+            }
         };
 
         return builder;

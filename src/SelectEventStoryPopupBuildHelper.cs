@@ -58,6 +58,8 @@ public static class SelectEventStoryPopupBuildHelper
         // The panel is destroyed once IsDestroy is true, which the close button and every released
         // row set.
         builder.IsDestroy += () => IsDestroy;
+        // The caller's callback runs once the popup is gone, whether closed or left by a row.
+        builder.AfterDestroy += () => { if (Callback != null) Callback(); };
         return builder;
     }
 

@@ -118,16 +118,16 @@ namespace NewCharaGreeting
 		/// </summary>
 		private void Initialize()
 		{
-			// Delegates are registered only on the first Show, so later calls reuse the same tap
-			// logic and flags.
+			// The tap flags are reset on every Show. Delegates are registered only on the first
+			// Show, so later calls reuse the same tap logic.
+			this.tapToStopFlag = true;
+			this.tapToDisappearFlag = false;
 			if(initialized)
 			{
 				return;
 			}
 
 			initialized = true;
-			this.tapToStopFlag = true;
-			this.tapToDisappearFlag = false;
 
 			//スキップボタン挙動設定
 			EventDelegate.Set(skipButton.onClick, delegate()

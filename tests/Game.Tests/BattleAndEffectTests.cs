@@ -5,6 +5,7 @@ using Battle;
 using HuntMapEffect;
 using LANNEZO.Core;
 using MissionBattleEffect;
+using NewCharaGreeting;
 using ScriptEngine;
 using UnityEngine;
 using Xunit;
@@ -139,6 +140,28 @@ public class MissionBattleTests : GameTest
         Assert.True(RunUntil(() => Find(Effect + view) != null), view + " not shown");
         Find(Effect + view).SendMessage(method);
         for (int i = 0; i < 5; i++) Engine.Frame();
+    }
+}
+
+// Job 22 (new character greeting): a tap during the appearing ends it, the next starts the leaving,
+// on every Show of the same controller.
+public class NewCharaGreetingTests : GameTest
+{
+    [Fact]
+    public void EachShowSkipsByTap()
+    {
+        StartGame();
+        var greeting = NewCharaGreetingController.Create();
+        int appeared = 0;
+        for (int i = 1; i <= 2; i++)
+        {
+            greeting.Show(2005, false, "Nice to meet you!", () => appeared++, null);
+            Settle();
+            Tap("UIRoot/NewCharaGreeting/skipButton");
+            Assert.Equal(i, appeared);
+            Tap("UIRoot/NewCharaGreeting/skipButton");
+            greeting.GetComponentInChildren<NewCharaGreetingAnimationEventReceiver>().OnFinishDisappearAnimation();
+        }
     }
 }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using LANNEZO.Core;
 using UnityEngine;
 using Xunit;
 using static DataTransferErrorDisplayBuildHelper;
@@ -81,5 +82,37 @@ public class DataTransferTests : GameTest
         Register("TAKEN123", "abc123", "abc123");
         Assert.Equal(new[] { Message.IdDuplicateError.Message }, Texts(Form));
         Assert.Null(Find(Popup + "/OKButton"));
+    }
+
+    [Fact]
+    public void ReopenedPasswordChangeStartsWithAnEmptyConfirmation()
+    {
+        Reply("api/check_user_password", "{\"private_code\": \"K7Q2M9XA\", \"is_registed_password\": true}");
+        StartGame();
+        new GetUserPrivateCodeDao(dto => DataTransferBuildHelper.Initialize(dto)).Execute();
+        Settle();
+        Tap(Form + "/PopupForeground/Button#2");
+        Find(Popup).GetComponentsInChildren<UIInput>()[2].value = "abc123";
+        Tap(Popup + "/OtherButton#2");
+
+        Tap(Form + "/PopupForeground/Button#2");
+        var inputs = Find(Popup).GetComponentsInChildren<UIInput>();
+        inputs[0].value = "abc123";
+        inputs[1].value = "xyz789";
+        Settle();
+        Assert.False(Find(Popup + "/OtherButton").GetComponent<UIButton>().isEnabled);
+    }
+
+    [Fact]
+    public void ClearedPasswordErrorLabelGoesAndTheNextOneStays()
+    {
+        var label = CreatePasswordErrorDetailLabelBuilder(PasswordError.COUNT, new VFPosition(0, 0, 0)).Create();
+        DataTransferErrorDisplayBuildHelper.Destroy();
+        Settle();
+        Assert.True(label == null);
+
+        var next = CreatePasswordErrorDetailLabelBuilder("abc", null, new VFPosition(0, 0, 0)).Create();
+        Settle();
+        Assert.False(next == null);
     }
 }

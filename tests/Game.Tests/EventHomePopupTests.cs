@@ -137,6 +137,19 @@ public class EventHomePopupTests : GameTest
         Assert.Null(Find("UIRoot/Camera/SemiPopupBase"));
     }
 
+    [Fact]
+    public void StorySelectTellsItsCallerWhenClosed()
+    {
+        StartGame();
+        CloseHomeBonuses();
+        int closed = 0;
+        SelectEventStoryPopupBuildHelper.Create(() => closed++);
+        Await(StoryRows);
+        Tap("UIRoot/Camera/SemiPopupBase/PopupBase/CloseButton");
+        Assert.Null(Find("UIRoot/Camera/SemiPopupBase"));
+        Assert.Equal(1, closed);
+    }
+
     // Rules first, then point bonuses, then the ranking notice, then the tutorial.
     [Theory]
     [InlineData(false, ItemBonus, false, 0, "UIRoot/Camera/SemiPopupBase/Background/SemiPopupScrollView/PopupImage0")]

@@ -97,14 +97,14 @@ public class EventDeckCardViewController : MonoBehaviour
 		{
 			cardTapController.OnTap += () =>{
 				// メンバーが居なかったらパラメータに0を入れる
-				if (card == null || card.u_card_collect_id == 0)
+				if (cardData == null || cardData.u_card_collect_id == 0)
 				{
 					// 0 tells the member change request that the slot was empty.
 					SessionManager.EventMemberChangeRequestParam.prev_card_collect_id = 0;
 				}
 				else
 				{
-					SessionManager.EventMemberChangeRequestParam.prev_card_collect_id = card.u_card_collect_id;
+					SessionManager.EventMemberChangeRequestParam.prev_card_collect_id = cardData.u_card_collect_id;
 				}
 				SessionManager.EventMemberChangeRequestParam.event_deck_id = deckId;
 				// The request offset is 1-based, so slot index 0 is sent as 1.
@@ -173,11 +173,15 @@ public class EventDeckCardViewController : MonoBehaviour
 		}
 
 		// Added once, like OnTap. The handler reads the cardData field, so it follows data from
-		// later Initialize calls.
+		// later Initialize calls, and does nothing once the slot is empty.
 		if ( !isLongTapSet )
 		{
 			cardTapController.OnLongTap += () =>
 			{
+				if ( cardData == null || cardData.u_card_collect_id == 0 )
+				{
+					return;
+				}
 				SessionManager.CardDetail.u_card_collect_id = cardData.u_card_collect_id;
 
 				// ロングタップで詳細を開く

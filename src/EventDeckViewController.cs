@@ -153,7 +153,7 @@ public class EventDeckViewController : MonoBehaviour
 			}
 		}
 		var cardController = cardObject.GetComponent<EventDeckCardViewController>();
-		cardController.Initialize( null, 0, 1 );
+		cardController.Initialize( null, 0, 0 );
 		// 4枚作る
 		for ( int i = 1; i < 4; i++ )
 		{

@@ -110,9 +110,11 @@ namespace EventDeckEdit
 					break;
 			}
 
-			if ( deckList.deck_list.Count <= 0 || deckList.deck_list == null )
+			if ( deckList.deck_list == null || deckList.deck_list.Count <= 0 )
 			{
-				// With no decks, a single placeholder page is built from a null deck.
+				// With no decks, a single placeholder page is built from a null deck. A missing list
+				// is kept as an empty one, which the pager, arrows and auto edit read.
+				deckList.deck_list = new List<EventDeckDto>();
 				var prefab = NGUITools.AddChild( deckGrid.gameObject, deckPrefab );
 				var uidragScrollView = prefab.GetComponentInChildren<UIDragScrollView>();
 				uidragScrollView.scrollView = deckView;
@@ -173,7 +175,10 @@ namespace EventDeckEdit
 				{
 					deckIndex = deckController.index;
 				}
-				totalPowerLabel.text = deckList.deck_list[deckIndex].total_power.ToString();
+				if ( deckList.deck_list.Count > 0 )
+				{
+					totalPowerLabel.text = deckList.deck_list[deckIndex].total_power.ToString();
+				}
 				UpdatePager();
 			};
 
@@ -194,6 +199,8 @@ namespace EventDeckEdit
 				if ( deckList.deck_list == null || deckList.deck_list.Count <= 0 )
 				{
 					SessionManager.EventMemberChangeRequestParam.event_deck_id = 0;
+					// With no decks there is no team to fill.
+					return;
 				} else
 				{
 					SessionManager.EventMemberChangeRequestParam.event_deck_id = deckList.deck_list[deckIndex].event_deck_id;
@@ -205,7 +212,7 @@ namespace EventDeckEdit
 				// any slot holds a card; an all-empty deck sends the auto-fill request directly.
 				for ( int i = 0; i < MAX_DECK_CARD_COUNT; i++ )
 				{
-					if ( this.deckList.deck_list[deckIndex].card_list[i] != null )
+					if ( this.deckList.deck_list[deckIndex].card_list[i] != null && this.deckList.deck_list[deckIndex].card_list[i].u_card_collect_id != 0 )
 					{
 						this.isDisplayAutoEditPopup = true;
 					}
@@ -279,7 +286,7 @@ namespace EventDeckEdit
 				 } else
 				 {
 					 // 先頭のデッキでタップしたら一番右に移動する
-					 deckIndex = deckList.deck_list.Count - 1;
+					 deckIndex = Mathf.Max( deckList.deck_list.Count - 1, 0 );
 				 }
 				 uiCenter.CenterOn( deckGrid.GetChildList()[deckIndex] );
 			 } );
@@ -350,7 +357,7 @@ namespace EventDeckEdit
 			// デッキが0つ以下(本来ありえない)だったら一番後ろのデッキにセンターにする
 			if (this.deckIndex < 0)
 			{
-				this.deckIndex = this.deckList.deck_list.Count - 1;
+				this.deckIndex = Mathf.Max(this.deckList.deck_list.Count - 1, 0);
 			}
 			// デッキが枚数を超えたら0番目のデッキにセンターにする
 			else if (this.deckIndex >= this.deckList.deck_list.Count)

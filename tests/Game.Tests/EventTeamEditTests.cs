@@ -39,6 +39,15 @@ public class EventTeamEditTests : GameTest
         StartGame();
     }
 
+    // The first team's first slot in the team reply.
+    void ReplyFirstSlot(JsonNode card)
+    {
+        var file = Path.Combine(DataDir, "api/event/deck_edit_top.json");
+        var reply = JsonNode.Parse(File.ReadAllText(file));
+        reply["deck_list"][0]["card_list"][0] = card;
+        File.WriteAllText(file, reply.ToJsonString());
+    }
+
     void Open(bool memberChoice)
     {
         StartHome(memberChoice);
@@ -109,6 +118,44 @@ public class EventTeamEditTests : GameTest
         Assert.Contains("POST /api/card_detail u_card_collect_id=505", Server.Requests);
         Assert.Equal("Aoi", Text(Unit + "CardDetailUnit/nameLabel"));
         Assert.Null(Find(Change.TrimEnd('/')));
+
+        // Flags changed in the detail reload the slot: emptied, a long press opens nothing; refilled,
+        // a tap sends the card it shows now.
+        var detail = Find(Unit + "CardDetailUnit").GetComponent<CardDetail.CardDetailUnit>();
+        ReplyFirstSlot(null);
+        detail.OnChangeFlags();
+        Settle();
+        slot.SendMessage("OnPress", true);
+        RunUntil(() => false, 60);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        ReplyFirstSlot(JsonNode.Parse(File.ReadAllText(Path.Combine(DataDir, "api/event/deck_edit_card_list.json")))["card_list"][1].DeepClone());
+        detail.OnChangeFlags();
+        Settle();
+        Tap(slot);
+        Tap(Change + "mainController/grid/505");
+        Tap(Change + "okButton");
+        Assert.Contains(Server.Requests, r => r.StartsWith("POST /api/event/member_change event_deck_id=11&prev_card_collect_id=506&"));
+    }
+
+    // A team reply with no teams, or none listed: one empty page, whose arrows, auto edit and back button work.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void Job5_TeamEditUnitWithNoTeams(bool listed)
+    {
+        var file = Path.Combine(DataDir, "api/event/deck_edit_top.json");
+        var reply = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+        reply.Remove("deck_list");
+        if (listed) reply["deck_list"] = new JsonArray();
+        File.WriteAllText(file, reply.ToJsonString());
+        Open(false);
+        Tap(Popup + "Frame/EditButton");
+        Tap(Unit + "leftArrow");
+        Tap(Unit + "rightArrow");
+        Tap(Unit + "autoButton");
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        Tap(Unit + "backButton");
+        Assert.Null(Find(Unit.TrimEnd('/')));
     }
 
     [Fact]

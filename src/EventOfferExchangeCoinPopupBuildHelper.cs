@@ -43,6 +43,7 @@ public class EventOfferExchangeCoinPopupBuildHelper
         {
             staminaRecoverItemList = list;
         }
+        callBack = callback;
 
         return new VFPanelBuilder
         {
@@ -92,13 +93,13 @@ public class EventOfferExchangeCoinPopupBuildHelper
         };
 
 		// 回復ボタン
-        for (var i = 0; i < SessionManager.EventCommon.recover_event_battle_stamina_max; i++)
+        for (var i = 0; i < SessionManager.EventCommon.recover_event_battle_stamina_max && i < staminaRecoverItemList.Count; i++)
         {
             // Buttons step down 60 units from y=70: 70, 10, -50 and so on. With a maximum of 5,
             // the last one sits at -170, above the close button at -287.
             var position = new VFPosition(0f, 70f + i * -60f, 0f);
-            // The list must hold at least recover_event_battle_stamina_max entries, and entry i
-            // drives button i.
+            // Entry i drives button i; a list shorter than recover_event_battle_stamina_max gives
+            // fewer buttons.
             background.Children.Add(CreateExchangeCoinButton(position, staminaRecoverItemList[i]));
         }
 
@@ -208,7 +209,7 @@ public class EventOfferExchangeCoinPopupBuildHelper
                 // The recovery screen is rebuilt from the list held in SessionManager.
                 IsDestroy = true;
                 // 回復してもらう画面に戻る
-                EventOfferStaminaRecoveryPopupBuildHelper.CreatePanel(SessionManager.EventOfferStaminaRecovery.staminaRecoverItemList).Create();
+                EventOfferStaminaRecoveryPopupBuildHelper.CreatePanel(SessionManager.EventOfferStaminaRecovery.staminaRecoverItemList, callBack).Create();
             },
         };
     }

@@ -42,6 +42,7 @@ public class EventOfferItemPopupBuildHelper
         {
             staminaRecoverItemList = list;
         }
+        callBack = callback;
 
         return new VFPanelBuilder
         {
@@ -199,7 +200,7 @@ public class EventOfferItemPopupBuildHelper
                 // The recovery screen is rebuilt from the list held in SessionManager.
                 IsDestroy = true;
                 // 回復してもらう画面に戻る
-                EventOfferStaminaRecoveryPopupBuildHelper.CreatePanel(SessionManager.EventOfferStaminaRecovery.staminaRecoverItemList).Create();
+                EventOfferStaminaRecoveryPopupBuildHelper.CreatePanel(SessionManager.EventOfferStaminaRecovery.staminaRecoverItemList, callBack).Create();
             },
         };
     }

@@ -194,6 +194,7 @@ public class EventOfferStaminaRecoveryPopupBuildHelper
                 SessionManager.EventOfferStaminaRecovery.recover_count = itemData.recover_count;
                 //use_item_countとuse_exchange_coin_countを変更することでAPI側で変更できるようにする
                 SessionManager.EventOfferStaminaRecovery.use_item_count = 1;
+                SessionManager.EventOfferStaminaRecovery.use_exchange_coin_count = 0;
                 EventOfferStaminaRecoveryConfirmPopupBuilder.CreatePanel(itemData, callBack).Create();
             };
             builder.IsEnabled += () =>
@@ -277,11 +278,14 @@ public class EventOfferStaminaRecoveryPopupBuildHelper
         builder.FontSize = 18;
 
         // Computed when the popup is built, not on click: the coin entry at BoostIndex minus
-        // current stamina, e.g. 100 with 30 stamina gives 70. BoostIndex must be a valid index
-        // into the coin-only list.
-        SessionManager.EventOfferStaminaRecovery.use_exchange_coin_count =
-            list[SessionManager.EventBattleOffer.BoostIndex].recover_count -
-            SessionManager.EventCommon.event_battle_stamina;
+        // current stamina, e.g. 100 with 30 stamina gives 70. Without a coin entry at BoostIndex
+        // the count is left as it is.
+        if (SessionManager.EventBattleOffer.BoostIndex < list.Count)
+        {
+            SessionManager.EventOfferStaminaRecovery.use_exchange_coin_count =
+                list[SessionManager.EventBattleOffer.BoostIndex].recover_count -
+                SessionManager.EventCommon.event_battle_stamina;
+        }
         builder.OnClick += () =>
         {
             IsDestroy = true;

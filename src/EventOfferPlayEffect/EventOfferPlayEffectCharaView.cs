@@ -54,6 +54,8 @@ namespace EventOfferPlayEffect {
 			// Cleared so the previous character is not shown while the new image loads.
 			charaTexture.mainTexture = null;
 			charaShadowTexture.mainTexture = null;
+			// Forgotten so that the next member call loads its image again.
+			prevMemberData = null;
 			SingletonBehaviour<ImageLoader>.Instance.LoadGeneralImage(
 				SrcServer.Player + path,
 				texture => {

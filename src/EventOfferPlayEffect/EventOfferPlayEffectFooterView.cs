@@ -59,8 +59,9 @@ namespace EventOfferPlayEffect {
 		}
 
 		private void UpdateGauge() {
-			// Fill comes from the displayed rest, e.g. goal 1000 with 250 shown left gives 0.75.
-			gauge.fillAmount = 1.0f - (float) restPointLabel.CurrentParam / destinationPoint;
+			// Fill comes from the displayed rest, e.g. goal 1000 with 250 shown left gives 0.75; a
+			// goal of zero or below is full.
+			gauge.fillAmount = destinationPoint > 0 ? 1.0f - (float) restPointLabel.CurrentParam / destinationPoint : 1.0f;
 		}
 	}
 }

@@ -142,6 +142,17 @@ public class OfferBattleTests : GameTest
         Assert.Equal("Recover battle stamina?", Text(Popup + "AlertMessage"));
         Tap(Popup + "CloseButton");
 
+        // Also with no coin entries in the list: the coin popup then has no buttons.
+        Edit("battle_offer_ready", r => { var list = r["offer_stamina_recover_item_list"].AsArray(); while (list.Count > 2) list.RemoveAt(2); });
+        OpenOffer();
+        Tap(Boost + "BattleBoostButtonList4");
+        Tap(Ready + "BattleStartButton");
+        Tap(Popup + "UseExchangeButton#2");
+        Assert.Equal("How many coins will you use?", Text(Popup + "Message"));
+        Assert.Null(Find(Popup + "ExchangeShopButton"));
+        Tap(Popup + "CloseButton");
+        Tap(Popup + "CloseButton");
+
         // Enough stamina, three members in all.
         Edit("battle_offer_ready", r => r["deck_list"][0]["card_list"][1] = null);
         OpenOffer();
@@ -218,10 +229,26 @@ public class OfferBattleTests : GameTest
         Tap(Ready + "BattleStartButton");
         Tap(Popup + "StaminaSmallButton");
         Tap(Popup + "ExecuteButton");
+        Assert.EndsWith("m_event_offer_battle_stamina_recover_item_id=12&use_item_count=1&use_exchange_coin_count=0", Request("offer_stamina_recovery"));
         Assert.Equal("Battle stamina is already full.", Text(Popup + "Label"));
         Tap(Popup + "OKButton");
         Assert.Null(Find(Popup + "OKButton"));
         Assert.Equal("3 / 5", Text(Ready + "OfferStaminaLabel"));
+
+        // A caller's callback runs after a recovery by coins, kept through the popups' close
+        // buttons, and after one by item.
+        Edit("offer_stamina_recovery", r => { });
+        int called = 0;
+        void Recover(params string[] buttons)
+        {
+            EventOfferStaminaRecoveryPopupBuildHelper.CreatePanel(SessionManager.EventOfferStaminaRecovery.staminaRecoverItemList, () => called++).Create();
+            Settle();
+            foreach (var button in buttons) Tap(Popup + button);
+        }
+        Recover("UseExchangeButton", "CloseButton", "UseExchangeButton#2", "CloseButton", "UseExchangeButton#2", "ExchangeShopButton", "ExecuteButton", "OKButton");
+        Assert.Equal(1, called);
+        Recover("UseExchangeButton", "ExchangeShopButton", "ExecuteButton", "OKButton");
+        Assert.Equal(2, called);
     }
 
     [Fact]
@@ -233,6 +260,17 @@ public class OfferBattleTests : GameTest
         Assert.True(RunUntil(() => Y(Header) == headerY + ScreenUtil.HeaderHeight && Y(Footer) == footerY - ScreenUtil.FooterHeight));
         Assert.StartsWith("boost_index=1", Request("battle_offer_play").Split(' ')[2]);
         Assert.Equal("The shoot starts soon. Who can help?", Text(Effect + "/snsView/contentRoot/contentPrefab(Clone)/messageLabel"));
+
+        // The chara view shows a member again after the heroine's image.
+        var chara = Find(Effect + "/charaView").GetComponent<EventOfferPlayEffect.EventOfferPlayEffectCharaView>();
+        string Chara() => Find(Effect + "/charaView/charaTexture").GetComponent<UITexture>().mainTexture?.name;
+        var member = new EventOfferPlayEffect.EventBattleEffectMemberData { card_id = 1001 };
+        chara.LoadImage(member, true);
+        Assert.True(RunUntil(() => Chara() == "bustup_1001.png"));
+        chara.LoadImage(new EventOfferPlayEffect.EventBattleEffectHeroineData { still_image_file_name = "still_heroine_01.png" }, true);
+        Assert.True(RunUntil(() => Chara() == "still_heroine_01.png"));
+        chara.LoadImage(member, true);
+        Assert.True(RunUntil(() => Chara() == "bustup_1001.png"));
 
         SkipPlayEffect();
         Assert.Null(Find(Effect));
